@@ -1,0 +1,163 @@
+namespace Pong
+{
+    /// <summary>
+    /// Ids from here follow in sequence; NUM stays last so it equals the count.
+    /// </summary>
+    internal enum ALIEN_IDS
+    {
+        KEY,
+        WALLSHADOW,
+        WALLSHADOWBOT,
+        TELEPORTSHADOW,
+        BUNGEETRACK,
+
+        BOMB,
+        GAS,
+        GEM,
+        GEM1,
+        GEM2,
+
+        AMMO,
+        AMMOFULL,
+        HEALTH,
+
+        MULTIX2,
+        MULTIX3,
+        MULTIX10,
+
+        SHIELD,
+        BPOWER,
+        BSPEED,
+
+        WASP,
+        BUNGEE,
+        ROCK,
+        PITA,
+        WALL,
+        SPIKER,
+
+        BIRD,
+        FIGHTER,
+        BOOMBA,
+        HUNTER,
+        FIGHTER2,
+        BOOMBA2,
+        NUM
+    }
+
+		/*
+    Awards defined as bits/masks
+    with appropriate reserved slots*/
+    public enum Awards
+    {
+        LEVEL_0=1,
+        LEVEL_1=2,
+        LEVEL_2=4,
+        LEVEL_3=8,
+        LEVEL_4=16,
+        LEVEL_5=32,
+        LEVEL_6=64,
+        LEVEL_7=128,
+
+        SCORE_0=256,
+        SCORE_1=512,
+        SCORE_2=1024,
+        SCORE_3=2048,
+        SCORE_4=4096,
+        SCORE_5=8192,
+        SCORE_6=16384,
+        SCORE_7=32768,
+
+        PICKUP_0=65536,
+        PICKUP_1=131072,
+        PICKUP_2=262144,
+        PICKUP_3=524288,
+        PICKUP_4=1048576,
+        PICKUP_5=2097152,
+        PICKUP_6=4194304,
+        PICKUP_7=8388608,
+
+        ALIEN_0=16777216,
+        ALIEN_1=33554432,
+        ALIEN_2=67108864,
+        ALIEN_3=134217728,
+        ALIEN_4=268435456,
+        ALIEN_5=536870912,
+        ALIEN_6=1073741824,
+
+		/// <summary>
+		/// The sign bit; unchecked is needed because 0x80000000 does not fit in a signed int.
+		/// </summary>
+		ALL=unchecked((int)0x80000000),
+    }
+
+    /*
+    Player animation listing */
+    internal enum PLAYER_AL
+    {
+        RUN = 0,
+        RUNGUN = 2,
+        JUMP = 4,
+        PICKUP = 6,
+        OUCH = 8,
+        NUM = 9
+    }
+
+    /*
+    special types for pickups */
+    internal enum SPECIAL_ID
+    {
+        SHIELD,
+        BPOWER,
+        BSPEED,
+        MULTIX2,
+        MULTIX3,
+        MULTIX10,
+        NUM_SPECIALS
+    }
+
+    /// <summary>
+    /// End-of-stage code plays these by name, so inserting members shifts the values after them.
+    /// </summary>
+    public enum Sounds
+    {
+        MENU_POP2,
+        MENU_POP,
+		MENU_BONUSCOUNT,
+		MENU_BONUSPULSE,
+        MENU_LOGO,
+        MENU_LETSGO,
+        COLLECT_BONUS,
+        COLLECT_EOL,
+        COLLECT_POWERUP,
+        COLLECT_BPOWER,
+        COLLECT_BSPEED,
+        COLLECT_OXYGEN,
+        COLLECT_SHIELD,
+        COLLECT_AMMO,
+
+        PLAYER_JUMP,
+        PLAYER_OUCH,
+        PLAYER_SHOOT,
+        PLAYER_DEAD,
+        PLAYER_ALLDEAD,
+
+        EXPLOSION_SML,
+        EXPLOSION_MED,
+        EXPLOSION_LGE,
+        ALIEN_BOOMBA,
+		ALIEN_EOL,
+        ALIEN_MISSILE,
+        ALIEN_PITA,
+        ALIEN_SPIKER,
+        ALIEN_WASP,
+        ALIEN_BUNGEE,
+        MUSIC,
+		MUSIC_TITLE,
+        MUSIC_LEVELS,
+        MUSIC_5THLEVELS,
+        MUSIC_EOL,
+        MUSIC_GAMEOVER
+    }
+
+}
