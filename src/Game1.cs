@@ -122,8 +122,6 @@ namespace Pong
         {
             graphics.PreferredBackBufferWidth = SCREEN_WIDTH;
             graphics.PreferredBackBufferHeight = SCREEN_HEIGHT;
-            graphics.MinimumVertexShaderProfile = ShaderProfile.VS_1_1;
-            graphics.MinimumPixelShaderProfile = ShaderProfile.PS_2_0;
             graphics.ApplyChanges();
 
             base.Initialize();
@@ -220,7 +218,7 @@ namespace Pong
 
             graphics.GraphicsDevice.Clear(Color.Black);
 
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             AppState.Draw(spriteBatch);
             // The overlay is drawn after the states so it sits on top. iErrorTimer is decremented
             // here in Draw, so 180 lasts 180 drawn frames, about 3 s at 60 fps.
@@ -288,6 +286,12 @@ namespace Pong
             WPos.Y = WPos.Y + 3;
             _Drawer.DrawString(_SFont, _String, WPos, Color.Black,  _Rot, _Orig, _Scale, _SEffects,_Depth);
             _Drawer.DrawString(_SFont, _String, _Pos,  _Col,        _Rot, _Orig, _Scale, _SEffects, _Depth);
+        }
+
+        //---------------------------------------------------
+        public void textPlusShadowDraw(SpriteBatch _Drawer, SpriteFont _SFont, string _String, Vector2 _Pos, Color _Col)
+        {
+            textPlusShadowDraw(_Drawer, _SFont, _String, _Pos, _Col, 0, Vector2.Zero, 1.0f, SpriteEffects.None, 0);
         }
 
         //---------------------------------------------------

@@ -7,6 +7,29 @@ namespace Pong
 {
     public class cAlien
     {
+        /// <summary>
+        /// Spawn names for the ALIEN_IDS entries that index cAlienManager.Aliens and sNAMES.
+        /// </summary>
+        public enum ALIEN_TYPE
+        {
+            AT_TELEPORT = (int)ALIEN_IDS.KEY,
+            AT_BUNGEETRACK = (int)ALIEN_IDS.BUNGEETRACK,
+            AT_AMMO = (int)ALIEN_IDS.AMMO,
+            AT_AMMOFULL = (int)ALIEN_IDS.AMMOFULL,
+            AT_HEALTH = (int)ALIEN_IDS.HEALTH,
+            AT_WASP = (int)ALIEN_IDS.WASP,
+            AT_BUNGEE = (int)ALIEN_IDS.BUNGEE,
+            AT_PITA = (int)ALIEN_IDS.PITA,
+            AT_WALL = (int)ALIEN_IDS.WALL,
+            AT_SPIKER = (int)ALIEN_IDS.SPIKER,
+            AT_BIRD = (int)ALIEN_IDS.BIRD,
+            AT_FIGHTER1 = (int)ALIEN_IDS.FIGHTER,
+            AT_HUNTER = (int)ALIEN_IDS.BOOMBA,
+            AT_SENTRY = (int)ALIEN_IDS.HUNTER,
+            AT_FIGHTERBOSS = (int)ALIEN_IDS.FIGHTER2,
+            AT_HELLMINE = (int)ALIEN_IDS.BOOMBA2
+        }
+
         private const int DAMAGE_SUFFERED_WASP = 100;
         private const int DAMAGE_SUFFERED_BUNGEE = 100;
         private const int DAMAGE_SUFFERED = 10;

@@ -170,18 +170,18 @@ namespace Pong
             Vector4 Color = new Vector4();
 
             //Draw Background
-            Microsoft.Xna.Framework.Graphics.Color fourColor = new Microsoft.Xna.Framework.Graphics.Color();
+            Microsoft.Xna.Framework.Color fourColor = new Microsoft.Xna.Framework.Color();
             Vector2 vZero = new Vector2(0, 0);
             Color = Game1.ColDefs[0].ToVector4();
-            fourColor = new Microsoft.Xna.Framework.Graphics.Color(Color);
+            fourColor = new Microsoft.Xna.Framework.Color(Color);
             _Drawer.Draw(Background, vZero, fourColor);
 
 
             //Draw Text
             Color = Game1.ColDefs[2].ToVector4();
 
-            Microsoft.Xna.Framework.Graphics.Color SOutput = new Microsoft.Xna.Framework.Graphics.Color();
-            SOutput = new Microsoft.Xna.Framework.Graphics.Color(Color);
+            Microsoft.Xna.Framework.Color SOutput = new Microsoft.Xna.Framework.Color();
+            SOutput = new Microsoft.Xna.Framework.Color(Color);
 
             Position.X = 100;
             Position.Y = 60;

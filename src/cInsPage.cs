@@ -1,5 +1,18 @@
+using Microsoft.Xna.Framework;
+
 namespace Pong
 {
+    public class cInsPage : cMenuScreen
+    {
+        public cInsPage()
+        {
+            Items = new cMenuItem[1] { new cMenuItem("", Vector2.Zero, cMenuItem.MENUEVENT.ME_GOTOTITLEPAGE, cMenuItem.MENUEVENT.ME_GOTOTITLEPAGE, 0) };
+            sTitleText = "Instructions";
+            vTitlePosition.X = 640 - Program.game.Menu.Font0.MeasureString(sTitleText).X / 2;
+            vTitlePosition.Y = 72;
+        }
+    }
+
     /// <summary>
     /// Ids from here follow in sequence; NUM stays last so it equals the count.
     /// </summary>

@@ -66,6 +66,16 @@ namespace Pong
         public override void Update(float _fTimeDelta)
         {
             base.Update(_fTimeDelta);
+			// A new press of Start on any pad, or Escape, opens the pause popup over the menu.
+			bool bPause = Game1.KeyInput.IsKeyDown(Keys.Escape) && !Game1.OldKeyInput.IsKeyDown(Keys.Escape);
+			for (int i = 0; i < 4; i++)
+				if (Game1.PadInput[i].Buttons.Start == ButtonState.Pressed && Game1.OldPadInput[i].Buttons.Start != ButtonState.Pressed)
+					bPause = true;
+			if (bPause)
+			{
+				Program.game.AppState.SwitchState(cAppState.APP_STATES.AS_PAUSED);
+				return;
+			}
 			// Trial mode relabels the two play items and shows Buy. Any pad's fresh Y press opens
 			// the store for that pad.
 			if (Guide.IsTrialMode)
