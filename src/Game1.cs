@@ -135,6 +135,8 @@ namespace Pong
             if (Guide.IsTrialMode)
             {
                 bBoughtYet = false;
+                // The trial has four levels: start no later than the third, as on finishing one.
+                cLevel.iMaxStartLevel = 3;
             }
         }
 
