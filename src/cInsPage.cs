@@ -1,15 +1,54 @@
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 
 namespace Pong
 {
+    /// <summary>
+    /// Instructions page: the controls and the pickups; its one item returns to the title page.
+    /// </summary>
     public class cInsPage : cMenuScreen
     {
+        private static string[] sInsText =
+        {
+            "Move:  left stick or D-pad   (keyboard: arrow keys)",
+            "Jump:  A   (keyboard: Right Shift)",
+            "Fire:  X or B   (keyboard: Enter)",
+            "Pause:  Start   (keyboard: Escape)",
+            "Second keyboard player:  W A S D to move, C to jump, F to fire",
+            " ",
+            "Gems score 100, 200 or 500 points",
+            "Ammo gives 20 rounds, Full Ammo fills the gun",
+            "Oxygen restores 20 health",
+            "x2, x3 and x10 multiply your score for a while",
+            "Shield keeps you from harm for a while",
+            "Bullet Power and Bullet Speed upgrade your shots",
+            " ",
+            "Reach the key at the end of each stage to finish it"
+        };
+
         public cInsPage()
         {
             Items = new cMenuItem[1] { new cMenuItem("", Vector2.Zero, cMenuItem.MENUEVENT.ME_GOTOTITLEPAGE, cMenuItem.MENUEVENT.ME_GOTOTITLEPAGE, 0) };
             sTitleText = "Instructions";
             vTitlePosition.X = 640 - Program.game.Menu.Font0.MeasureString(sTitleText).X / 2;
             vTitlePosition.Y = 72;
+        }
+
+        public override void Initalize()
+        {
+            base.Initalize();
+            sButtonHelp2 = "";
+        }
+
+        public override void Draw(SpriteBatch _Drawer)
+        {
+            base.Draw(_Drawer);
+            Vector2 vPos = new Vector2(250, 170);
+            foreach (string s in sInsText)
+            {
+                Program.game.textPlusShadowDraw(_Drawer, Program.game.Menu.Font1, s, vPos, Color.White);
+                vPos.Y += 26;
+            }
         }
     }
 
