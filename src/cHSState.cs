@@ -538,6 +538,7 @@ namespace Pong
                         Sound.SFXVol = 50;
                         Program.game.bRumble = true;
                     }
+                    Sound.SetVolumes(Sound.SFXVol, Sound.MusicVol);
                 }
 
                 file.Close();

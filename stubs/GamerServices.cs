@@ -24,8 +24,11 @@ namespace Microsoft.Xna.Framework.GamerServices
 
         public static bool IsTrialMode { get { return SimulateTrialMode; } }
 
-        /// <summary>No Guide overlay is ever shown.</summary>
-        public static bool IsVisible { get { return false; } }
+        /// <summary>The message box whose answer has not been taken yet.</summary>
+        private static IAsyncResult shownMessageBox;
+
+        /// <summary>The Guide counts as shown from a message box's Begin call until its End call.</summary>
+        public static bool IsVisible { get { return shownMessageBox != null; } }
 
         /// <summary>There is no marketplace to buy from: nothing changes.</summary>
         public static void ShowMarketplace(PlayerIndex player) { }
@@ -34,11 +37,16 @@ namespace Microsoft.Xna.Framework.GamerServices
         public static IAsyncResult BeginShowMessageBox(PlayerIndex player, string title, string text, IEnumerable<string> buttons,
             int focusButton, MessageBoxIcon icon, AsyncCallback callback, object state)
         {
-            return Complete((int?)focusButton, callback, state);
+            shownMessageBox = Complete((int?)focusButton, callback, state);
+            return shownMessageBox;
         }
 
         public static int? EndShowMessageBox(IAsyncResult result)
         {
+            if (result == shownMessageBox)
+            {
+                shownMessageBox = null;
+            }
             return (int?)((CompletedResult)result).Value;
         }
 
