@@ -217,12 +217,7 @@ namespace Pong.Tests
         {
             cMenu Menu = MainMenu();
             Menu.SwitchScreen(2);
-            cMenuItem Item = new cMenuItem("", Vector2.Zero, _Event, ME.ME_NONE, 0);
-            Item.Select();
-
-            Game1.KeyInput = new KeyboardState(Microsoft.Xna.Framework.Input.Keys.Enter);
-            Game1.OldKeyInput = new KeyboardState();
-            Item.Update(1 / 60f);
+            PressOn(new cMenuItem("", Vector2.Zero, _Event, ME.ME_NONE, 0), Microsoft.Xna.Framework.Input.Keys.Enter);
 
             Assert.Equal(_eState, App.eCurrentState);
             Assert.Equal(_iScreen, Menu.iCurrentScreen);
@@ -233,11 +228,7 @@ namespace Pong.Tests
         {
             App.SwitchState(AS.AS_INGAME);
             App.SwitchState(AS.AS_PAUSED);
-            cMenuItem Item = new cMenuItem("", Vector2.Zero, ME.ME_NONE, ME.ME_GOTOTITLEPAGE, 0);
-            Item.Select();
-            Game1.KeyInput = new KeyboardState(Microsoft.Xna.Framework.Input.Keys.Escape);
-            Game1.OldKeyInput = new KeyboardState();
-            Item.Update(1 / 60f);
+            PressOn(new cMenuItem("", Vector2.Zero, ME.ME_NONE, ME.ME_GOTOTITLEPAGE, 0), Microsoft.Xna.Framework.Input.Keys.Escape);
             Assert.Equal(AS.AS_MAINMENU, App.eCurrentState);
             Assert.Equal(0, TheGame.Menu.iCurrentScreen);
         }
@@ -252,15 +243,20 @@ namespace Pong.Tests
             Assert.Equal(2, cComicState.iStartPlayerIndex);
             Assert.True(cLevel.bSinglePlayerGame);
 
-            cMenuItem Item = new cMenuItem("", Vector2.Zero, ME.ME_STARTMULTIPLAYERGAME, ME.ME_NONE, 2);
-            Item.Select();
-            Game1.KeyInput = new KeyboardState(Microsoft.Xna.Framework.Input.Keys.Space);
-            Game1.OldKeyInput = new KeyboardState();
-            Item.Update(1 / 60f);
+            PressOn(new cMenuItem("", Vector2.Zero, ME.ME_STARTMULTIPLAYERGAME, ME.ME_NONE, 2), Microsoft.Xna.Framework.Input.Keys.Space);
             Assert.Equal(AS.AS_COMIC, App.eCurrentState);
             Assert.Equal(cComicState.COMIC_EVENTS.CS_STARTGAME_MULTI, cComicState.iEvent);
             Assert.False(cLevel.bSinglePlayerGame);
             cLevel.bSinglePlayerGame = true;
+        }
+
+        /// <summary>A new press of a key while this item is the selected one.</summary>
+        private static void PressOn(cMenuItem _Item, Keys _Key)
+        {
+            _Item.Select();
+            Game1.KeyInput = new KeyboardState(_Key);
+            Game1.OldKeyInput = new KeyboardState();
+            _Item.Update(1 / 60f);
         }
 
         private static readonly System.Reflection.FieldInfo ShouldExit =

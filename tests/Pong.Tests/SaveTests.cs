@@ -68,14 +68,8 @@ namespace Pong.Tests
             App.SwitchState(AS.AS_COMIC);
         }
 
-        private void SaveNow()
-        {
-            for (int i = 0; i < 3 && cHSState.GameSaveRequested; i++)
-                TheGame.RunOneFrame();
-        }
-
-        [Fact]
-        public void AGameOverSavesTheTableAwardsAndSettingsToTheContainerFolder()
+        /// <summary>A game over with these settings, and the updates that follow it.</summary>
+        private void SaveAGame()
         {
             Awards.iAwardFlags = 0x11;
             cLevel.iMaxStartLevel = 9;
@@ -85,8 +79,27 @@ namespace Pong.Tests
             Sound.SFXVol = 70;
             GameOverWith(250000);
             Assert.True(cHSState.GameSaveRequested);
+            for (int i = 0; i < 3 && cHSState.GameSaveRequested; i++)
+                TheGame.RunOneFrame();
+        }
 
-            SaveNow();
+        /// <summary>Saves once, then loses the device with a save pending: the question is asked.</summary>
+        private void LoseTheDeviceWithASavePending()
+        {
+            cHSState.GameSaveRequested = true;
+            HS.SaveUpdateLoop();
+            File.Delete(SaveFile);
+
+            cHSState.TitleDevice.IsConnected = false;
+            cHSState.GameSaveRequested = true;
+            HS.SaveUpdateLoop();
+            Assert.True(Guide.IsVisible);
+        }
+
+        [Fact]
+        public void AGameOverSavesTheTableAwardsAndSettingsToTheContainerFolder()
+        {
+            SaveAGame();
             Assert.False(cHSState.GameSaveRequested);
             Assert.NotNull(cHSState.TitleDevice);
             string sSaved = File.ReadAllText(SaveFile);
@@ -98,14 +111,7 @@ namespace Pong.Tests
         [Fact]
         public void ANewStartLoadsTheSaveAndAppliesItsSettings()
         {
-            Awards.iAwardFlags = 0x11;
-            cLevel.iMaxStartLevel = 9;
-            TheGame.iDifficulty = 2;
-            TheGame.bRumble = false;
-            Sound.MusicVol = 30;
-            Sound.SFXVol = 70;
-            GameOverWith(250000);
-            SaveNow();
+            SaveAGame();
 
             // What a new start has before it loads.
             HS.CleanSetupOfHSTable();
@@ -154,14 +160,7 @@ namespace Pong.Tests
         [Fact]
         public void ALostDeviceAsksWhetherToChooseAnotherAndSavesToIt()
         {
-            cHSState.GameSaveRequested = true;
-            HS.SaveUpdateLoop();
-            File.Delete(SaveFile);
-
-            cHSState.TitleDevice.IsConnected = false;
-            cHSState.GameSaveRequested = true;
-            HS.SaveUpdateLoop();
-            Assert.True(Guide.IsVisible);
+            LoseTheDeviceWithASavePending();
             HS.SaveUpdateLoop();
             Assert.Null(cHSState.TitleDevice);
             Assert.False(File.Exists(SaveFile));
@@ -174,13 +173,7 @@ namespace Pong.Tests
         [Fact]
         public void ALostDeviceAnsweredNoStopsSavingForTheSession()
         {
-            cHSState.GameSaveRequested = true;
-            HS.SaveUpdateLoop();
-            File.Delete(SaveFile);
-
-            cHSState.TitleDevice.IsConnected = false;
-            cHSState.GameSaveRequested = true;
-            HS.SaveUpdateLoop();
+            LoseTheDeviceWithASavePending();
             // The player picks "No. Continue without device." instead of the focused "Yes".
             SetField(HS, "result", Guide.BeginShowMessageBox(PlayerIndex.One, "", "", new[] { "Yes", "No" }, 1, MessageBoxIcon.None, null, null));
             HS.SaveUpdateLoop();
