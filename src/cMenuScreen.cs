@@ -83,7 +83,8 @@ namespace Pong
             vButtonHelp1Pos = new Vector2(204, BUTTONHELP_Y);
             vButtonHelp3Pos = new Vector2(444, BUTTONHELP_Y);
             vButtonHelp4Pos = vButtonHelp3Pos;
-            vButtonHelp2Pos = new Vector2(BUTTONHELP2_RIGHT - 8 - Program.game.Menu.Font2.MeasureString(sButtonHelp2).X, BUTTONHELP_Y);
+            // Label 2 is right-aligned when drawn, once its text is known.
+            vButtonHelp2Pos = new Vector2(BUTTONHELP2_RIGHT, BUTTONHELP_Y);
             vButtonHelp1SpritePos = SpritePos(vButtonHelp1Pos);
             vButtonHelp2SpritePos = SpritePos(vButtonHelp2Pos);
             vButtonHelp3SpritePos = SpritePos(vButtonHelp3Pos);
