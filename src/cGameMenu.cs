@@ -86,16 +86,24 @@ namespace Pong
                     return;
             }
 
+            if (PausePressed())
+            {
+                Program.game.AppState.SwitchState(cAppState.APP_STATES.AS_PAUSED);
+            }
+        }
+
+        /// <summary>
+        /// A new press of Escape, or of Start on any pad.
+        /// </summary>
+        public static bool PausePressed()
+        {
             bool bPause = Game1.KeyInput.IsKeyDown(Keys.Escape) && !Game1.OldKeyInput.IsKeyDown(Keys.Escape);
             for (int i = 0; i < Game1.MAX_GAMERS; i++)
             {
                 if (Game1.PadInput[i].Buttons.Start == ButtonState.Pressed && Game1.OldPadInput[i].Buttons.Start != ButtonState.Pressed)
                     bPause = true;
             }
-            if (bPause)
-            {
-                Program.game.AppState.SwitchState(cAppState.APP_STATES.AS_PAUSED);
-            }
+            return bPause;
         }
 
         private void SetAlpha(float _fAlpha)

@@ -67,11 +67,7 @@ namespace Pong
         {
             base.Update(_fTimeDelta);
 			// A new press of Start on any pad, or Escape, opens the pause popup over the menu.
-			bool bPause = Game1.KeyInput.IsKeyDown(Keys.Escape) && !Game1.OldKeyInput.IsKeyDown(Keys.Escape);
-			for (int i = 0; i < 4; i++)
-				if (Game1.PadInput[i].Buttons.Start == ButtonState.Pressed && Game1.OldPadInput[i].Buttons.Start != ButtonState.Pressed)
-					bPause = true;
-			if (bPause)
+			if (cGameMenu.PausePressed())
 			{
 				Program.game.AppState.SwitchState(cAppState.APP_STATES.AS_PAUSED);
 				return;
