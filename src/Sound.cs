@@ -96,6 +96,7 @@ namespace Pong
                 MusicCue.Stop(AudioStopOptions.Immediate);
                 MusicCue = null;
             }
+            MusicIDPlaying = default(Sounds);
         }
 
         public static void PlayMusic( Sounds sound)
@@ -163,8 +164,8 @@ namespace Pong
         public static void ResetSoundBank()
         {
             soundbank.Dispose();
-            // MusicIDPlaying is left unchanged, so a later PlayMusic for the same track will
-            // return early.
+            // MusicIDPlaying is cleared too, so a later PlayMusic for the same track starts it again.
+            MusicIDPlaying = default(Sounds);
             MusicCue = null;
             soundbank = new SoundBank(engine, "content/audio/soundbank.xsb");
         }

@@ -146,9 +146,9 @@ namespace Pong
                             if (fix)
                             {
                                 _pos.X = a.vPosition.X + cAlienManager.Aliens[a.iAlienID].iWidth + 1;
-                                // After a shift the scan restarts, so the new X is checked again
-                                // against the aliens that were already passed.
-                                i = 0;
+                                // After a shift the scan restarts from slot 0 (the loop adds 1), so
+                                // the new X is checked again against the aliens already passed.
+                                i = -1;
                             }
                         }
                     }
@@ -539,6 +539,7 @@ namespace Pong
                         bShadow = true;
 
                         Vector2 v3Target = pInGameState.Player[cPlayer.FindFirstTargetPlayer()].vPosition;
+                        v3Target.X += pInGameState.fScrollPos;
                         if(v3Target.Y < vPosition.Y)
                         {
                             vVelocity.Y -= 0.04f;
@@ -1061,9 +1062,10 @@ namespace Pong
 
                                     pInGameState.Player[_index].AddToScore(100);
                                     pInGameState.EffectManager.CreateAndPlaceEffect(vPosition, 2);
-                                    // iLinkedEffect was set in Init for IDs 7, 8 and 9. Those IDs
-                                    // rely on it here as an index.
-                                    pInGameState.EffectManager.Effect[iLinkedEffect].bActive = false;
+                                    // iLinkedEffect was set in Init for IDs 7, 8 and 9; it is -1
+                                    // when the effect pool was full.
+                                    if (iLinkedEffect >= 0)
+                                        pInGameState.EffectManager.Effect[iLinkedEffect].bActive = false;
 
                                     pAwardsState.GiveAward(Awards.PICKUP_1);
                                     break;
@@ -1074,7 +1076,8 @@ namespace Pong
 
                                     pInGameState.Player[_index].AddToScore(200);
                                     pInGameState.EffectManager.CreateAndPlaceEffect(vPosition, 3);
-                                    pInGameState.EffectManager.Effect[iLinkedEffect].bActive = false;
+                                    if (iLinkedEffect >= 0)
+                                        pInGameState.EffectManager.Effect[iLinkedEffect].bActive = false;
 
                                     pAwardsState.GiveAward(Awards.PICKUP_0);
                                     break;
@@ -1085,7 +1088,8 @@ namespace Pong
 
                                     pInGameState.Player[_index].AddToScore(500);
                                     pInGameState.EffectManager.CreateAndPlaceEffect(vPosition, 4);
-                                    pInGameState.EffectManager.Effect[iLinkedEffect].bActive = false;
+                                    if (iLinkedEffect >= 0)
+                                        pInGameState.EffectManager.Effect[iLinkedEffect].bActive = false;
 
                                     pAwardsState.GiveAward(Awards.PICKUP_2);
                                     break;

@@ -231,7 +231,7 @@ namespace Pong
             {
                 // Expects the constructor to have filled every texture; a null entry would throw
                 // here.
-                Aliens[i].pTexture.Dispose();
+                Program.game.Content.UnloadAsset(Aliens[i].pTexture.Name);
                 Aliens[i].pTexture = null;
             }
 

@@ -176,9 +176,8 @@ namespace Pong
                         {
                            bLPress = true;
                         }
-                        // The keyboard arrow keys test held state, not a fresh press, so holding
-                        // one moves the selection every update.
-                        if (Game1.KeyInput.IsKeyDown(Keys.Left))
+                        // The keyboard arrow keys count on the update they go down, like the pad.
+                        if (Game1.KeyInput.IsKeyDown(Keys.Left) && !Game1.OldKeyInput.IsKeyDown(Keys.Left))
                         {
                             bLPress = true;
                         }
@@ -190,7 +189,7 @@ namespace Pong
                         {
                            bRPress = true;
                         }                    
-                        if (Game1.KeyInput.IsKeyDown(Keys.Right))
+                        if (Game1.KeyInput.IsKeyDown(Keys.Right) && !Game1.OldKeyInput.IsKeyDown(Keys.Right))
                         {
                             bRPress = true;
                         }
@@ -202,7 +201,7 @@ namespace Pong
                         {
                            bDPress = true;
                         }
-                       if (Game1.KeyInput.IsKeyDown(Keys.Down))
+                       if (Game1.KeyInput.IsKeyDown(Keys.Down) && !Game1.OldKeyInput.IsKeyDown(Keys.Down))
                         {
                             
                             bDPress = true;
@@ -214,7 +213,7 @@ namespace Pong
                         {
                            bUPress = true;
                         }
-                       if (Game1.KeyInput.IsKeyDown(Keys.Up))
+                       if (Game1.KeyInput.IsKeyDown(Keys.Up) && !Game1.OldKeyInput.IsKeyDown(Keys.Up))
                         {
                             
                             bUPress = true;

@@ -50,7 +50,7 @@ namespace Pong
 
         public void Unload()
         {
-            pTexture.Dispose();
+            Program.game.Content.UnloadAsset(pTexture.Name);
             pTexture = null;
         }
 
@@ -193,7 +193,7 @@ namespace Pong
             }
             Vector2 pos1 = Bullet[_b].vPosition;
             pos1.X -= InGameState.fScrollPos;
-            pos1.X += iBulletHeight / 2;
+            pos1.X += BULLET_WIDTH / 2;
             pos1.Y += iBulletHeight / 2;
             Vector2 pos2 = BulletMe.vPosition;
 

@@ -254,8 +254,7 @@ namespace Pong
                         // read. Every other event accepts input from all four pads.
                         if ( !(iEvent == COMIC_EVENTS.CS_STARTGAME_SINGLE && iStartPlayerIndex != i) )
                         {
-                            // Space is read on its press edge, and it sets both bSelect and bBack.
-                            // Select is tested first below.
+                            // Space (select) and Escape (back) are read on their press edge.
                             if (Game1.KeyInput.IsKeyDown(Keys.Space) && Game1.OldKeyInput.IsKeyDown(Keys.Space) == false)
                             {
                                 bSelect = true;
@@ -275,9 +274,8 @@ namespace Pong
                             {
                                 bLeft = true;
                             }
-                            // The arrow keys have no edge check, so holding one changes the level
-                            // on every frame.
-                            if (Game1.KeyInput.IsKeyDown(Keys.Left))
+                            // The arrow keys count on the frame they go down, like the D-pad.
+                            if (Game1.KeyInput.IsKeyDown(Keys.Left) && !Game1.OldKeyInput.IsKeyDown(Keys.Left))
                             {
                                 bLeft = true;
                             }
@@ -286,7 +284,7 @@ namespace Pong
                             {
                                 bUp = true;
                             }
-                            if (Game1.KeyInput.IsKeyDown(Keys.Up))
+                            if (Game1.KeyInput.IsKeyDown(Keys.Up) && !Game1.OldKeyInput.IsKeyDown(Keys.Up))
                             {
                                 bUp = true;
                             }
@@ -295,7 +293,7 @@ namespace Pong
                             {
                                 bRight = true;
                             }
-                            if (Game1.KeyInput.IsKeyDown(Keys.Right))
+                            if (Game1.KeyInput.IsKeyDown(Keys.Right) && !Game1.OldKeyInput.IsKeyDown(Keys.Right))
                             {
                                 bRight = true;
                             }
@@ -304,11 +302,11 @@ namespace Pong
                             {
                                 bDown = true;
                             }
-                            if (Game1.KeyInput.IsKeyDown(Keys.Down))
+                            if (Game1.KeyInput.IsKeyDown(Keys.Down) && !Game1.OldKeyInput.IsKeyDown(Keys.Down))
                             {
                                 bDown = true;
                             }
-                            if (Game1.KeyInput.IsKeyDown(Keys.Space) && Game1.OldKeyInput.IsKeyDown(Keys.Space) == false)
+                            if (Game1.KeyInput.IsKeyDown(Keys.Escape) && Game1.OldKeyInput.IsKeyDown(Keys.Escape) == false)
                             {
                                 bBack = true;
                             }

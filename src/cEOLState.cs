@@ -135,7 +135,7 @@ namespace Pong
 			{
 			//Waiting for some time at the beginning
 				case 0:
-					if ((--iTimer) <= 0)
+					if (iTimer <= 0)
 					{
 						iStage++;
 					}
@@ -168,7 +168,7 @@ namespace Pong
 				break;
 			//Wait Some time after bonus count
 				case 2:
-					if ((--iTimer) <= 0)
+					if (iTimer <= 0)
 					{
 						iStage++;
 					}
@@ -216,7 +216,8 @@ namespace Pong
 			}
 
 			// Continue is accepted only once the timer runs out, and a press counts only on the
-			// frame the key or button goes down.
+			// frame the key or button goes down. The timer falls here once a tick, which also
+			// times the waits of stages 0 and 2.
 			if ((-- iTimer) < 0)
 			{
 				for (int i = 0; i < 4; i++)

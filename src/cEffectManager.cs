@@ -351,9 +351,10 @@ namespace Pong
         {
             for (int i = 0; i < EFFECTS_NUM; i++)  // Unload all effect gfx
             {
-                // Disposes the shared static textures, and every type's texture is then set to
-                // null. A manager must be constructed again before effects can draw.
-                Effects[i].pTexture.Dispose();
+                // Disposes the shared static textures and drops them from the content cache, and
+                // every type's texture is then set to null. A manager must be constructed again
+                // before effects can draw; it loads the textures afresh.
+                Program.game.Content.UnloadAsset(Effects[i].pTexture.Name);
                 Effects[i].pTexture = null;
             }
         }

@@ -303,7 +303,8 @@ namespace Pong
                 // The chosen storage device was disconnected. Ask the user what to do.
                 if (TitleDevice != null && !TitleDevice.IsConnected)
                 {
-                    if (Guide.IsVisible == false)
+                    // The box is opened once; while its answer is pending the branch below reads it.
+                    if (Guide.IsVisible == false && result == null)
                     {
 
                         // Get first avail controller
@@ -425,11 +426,11 @@ namespace Pong
         {
             try
             {
-                StorageContainer container = device.OpenContainer("Almeren");
+                using StorageContainer container = device.OpenContainer("Almeren");
                 // The version is part of the name, e.g. "stuff4.sav".
                 string filename = Path.Combine(container.Path, "stuff" + SAVE_VERSION_ID + ".sav");
 
-                FileStream fs = File.Open(filename, FileMode.Create);
+                using FileStream fs = File.Open(filename, FileMode.Create);
                 System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(sHSTABLE[]));
 
                 // Settings are written into the score table before serialising, so the rows must
@@ -477,7 +478,7 @@ namespace Pong
 
             try
             {
-                StorageContainer container = device.OpenContainer("Almeren");
+                using StorageContainer container = device.OpenContainer("Almeren");
                 string filename = Path.Combine(container.Path, "stuff" + SAVE_VERSION_ID + ".sav");
 
                 if (!File.Exists(filename))
@@ -488,7 +489,7 @@ namespace Pong
 
                 // If Deserialize fails, Test_HighScoreTable keeps its previous contents and the
                 // version check below runs against them.
-                Stream file = new FileStream(filename, FileMode.Open);
+                using Stream file = new FileStream(filename, FileMode.Open);
                 System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(sHSTABLE[]));
                 try
                 {
@@ -504,9 +505,9 @@ namespace Pong
                     Trace.WriteLine(string.Format("---------------------------------------------"));
                 }
 
-                // Applied only if the version matches, otherwise the current table and settings
-                // are kept.
-                if (Test_HighScoreTable[0].iSaveID == SAVE_VERSION_ID)
+                // Applied only if the table is whole and the version matches, otherwise the current
+                // table and settings are kept.
+                if (Test_HighScoreTable.Length == NUM_HIGHSCORE_ENTRIES && Test_HighScoreTable[0].iSaveID == SAVE_VERSION_ID)
                 {
                     HighScoreTable = Test_HighScoreTable;
 
@@ -544,8 +545,9 @@ namespace Pong
                 file.Close();
                 container.Dispose();
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                Trace.WriteLine(string.Format("Load failed: {0}", e));
             }
         }
     }

@@ -1,3 +1,4 @@
+using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
@@ -207,9 +208,8 @@ namespace Pong
                     }
             }
 
-            // Continue appears only when slots 0 and 1 are both taken; slots fill lowest first, so
-            // this means two players.
-            if (cPlayer.iControllerIndex[0] != -1 && cPlayer.iControllerIndex[1] != -1)
+            // Continue appears once two slots are taken, whichever they are, as the start needs.
+            if (cPlayer.iControllerIndex.Count(c => c != -1) >= 2)
             {
                 sButtonHelp2 = "Continue";
             }

@@ -924,10 +924,10 @@ namespace Pong
         {
             cInGameState mInGameState = (cInGameState)Program.game.AppState.GetState(cAppState.APP_STATES.AS_INGAME);
 
-            // iDifficultyVal is iLevel times twice the game difficulty. For example, iLevel 10 and
+            // iDifficultyVal is _iLevel times twice the game difficulty. For example, iLevel 10 and
             // difficulty 2 give 40, and fDifficultyVal 1 + 40 / 240 ≈ 1.167. The division is done
             // in float, so small values are not lost.
-            iDifficultyVal = (iLevel*(Program.game.iDifficulty*2));
+            iDifficultyVal = (_iLevel*(Program.game.iDifficulty*2));
             fDifficultyVal = 1.0f + (iDifficultyVal/240.0f);
 
             iLevel = _iLevel;

@@ -172,7 +172,7 @@ namespace Pong
             // and the other textures stay loaded.
             for (int i = 0; i < NUM_PLAYER_MODELS; i++)
             {
-                Models[i].Dispose();
+                Program.game.Content.UnloadAsset(Models[i].Name);
                 Models[i] = null;
             }
         }
@@ -764,7 +764,8 @@ namespace Pong
             bool up, down, left, right;
             up = false; down = false; left = false; right = false;
 
-            if (Game1.KeyInput.IsKeyDown(Keys.Insert) == true)
+            // Insert toggles full screen once a press, for the first keyboard player only.
+            if (_iContIndex == 0 && Game1.KeyInput.IsKeyDown(Keys.Insert) == true && !Game1.OldKeyInput.IsKeyDown(Keys.Insert))
             {
                 Program.game.graphics.ToggleFullScreen();
             }

@@ -183,7 +183,7 @@ namespace Pong
             Program.game.textPlusShadowDraw (_Drawer, Program.game.Menu.Font0, sMsg1, Pos, Color.White, 0, Vector2.Zero, 1, SpriteEffects.None, 0);
             // Lines step down 64 pixels, then 80 before the feature list.
             Pos.Y += 64;
-            Pos.X = 640 - Program.game.Menu.Font1.MeasureString (sMsg2).X / 2;
+            Pos.X = 640 - Program.game.Menu.Font0.MeasureString (sMsg2).X / 2;
             Program.game.textPlusShadowDraw (_Drawer, Program.game.Menu.Font0, sMsg2, Pos, Color.Yellow, 0, Vector2.Zero, 1, SpriteEffects.None, 0);
             Pos.Y += 80;
             Pos.X = 640 - Program.game.Menu.Font1.MeasureString (sUpsellText).X / 2;

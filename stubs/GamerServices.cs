@@ -24,11 +24,8 @@ namespace Microsoft.Xna.Framework.GamerServices
 
         public static bool IsTrialMode { get { return SimulateTrialMode; } }
 
-        /// <summary>The message box whose answer has not been taken yet.</summary>
-        private static IAsyncResult shownMessageBox;
-
-        /// <summary>The Guide counts as shown from a message box's Begin call until its End call.</summary>
-        public static bool IsVisible { get { return shownMessageBox != null; } }
+        /// <summary>A message box closes as it answers, so the Guide is never left shown.</summary>
+        public static bool IsVisible { get { return false; } }
 
         /// <summary>There is no marketplace to buy from: nothing changes.</summary>
         public static void ShowMarketplace(PlayerIndex player) { }
@@ -37,16 +34,11 @@ namespace Microsoft.Xna.Framework.GamerServices
         public static IAsyncResult BeginShowMessageBox(PlayerIndex player, string title, string text, IEnumerable<string> buttons,
             int focusButton, MessageBoxIcon icon, AsyncCallback callback, object state)
         {
-            shownMessageBox = Complete((int?)focusButton, callback, state);
-            return shownMessageBox;
+            return Complete((int?)focusButton, callback, state);
         }
 
         public static int? EndShowMessageBox(IAsyncResult result)
         {
-            if (result == shownMessageBox)
-            {
-                shownMessageBox = null;
-            }
             return (int?)((CompletedResult)result).Value;
         }
 

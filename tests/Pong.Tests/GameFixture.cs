@@ -60,6 +60,12 @@ namespace Pong.Tests
             Frame(new KeyboardState(), Pads);
         }
 
+        /// <summary>One frame with these keys held down since the frame before.</summary>
+        public static void Held(params Keys[] _Keys)
+        {
+            Frame(new KeyboardState(_Keys), new GamePadState[4], new KeyboardState(_Keys));
+        }
+
         /// <summary>Frames with nothing pressed.</summary>
         public static void Idle(int _iFrames)
         {
@@ -67,9 +73,9 @@ namespace Pong.Tests
                 Frame(new KeyboardState(), new GamePadState[4]);
         }
 
-        private static void Frame(KeyboardState _Keys, GamePadState[] _Pads)
+        private static void Frame(KeyboardState _Keys, GamePadState[] _Pads, KeyboardState _OldKeys = default)
         {
-            Game1.OldKeyInput = new KeyboardState();
+            Game1.OldKeyInput = _OldKeys;
             Game1.KeyInput = _Keys;
             for (int i = 0; i < 4; i++)
             {

@@ -65,9 +65,7 @@ namespace Pong.Tests
             Assert.Single(Title.Items, i => i.bSelected);
 
             // Holding a key is not a new press.
-            Game1.OldKeyInput = Game1.KeyInput = new KeyboardState(Microsoft.Xna.Framework.Input.Keys.Down);
-            Game1.PadInput[1] = new GamePadState();
-            App.Update(1 / 60f);
+            Held(Microsoft.Xna.Framework.Input.Keys.Down);
             Assert.Equal(1, Title.iCurrentSelection);
         }
 
@@ -106,6 +104,10 @@ namespace Pong.Tests
             Assert.Equal(7, Field<int>(Awards, "iSelectIndex"));
             Pad(0, Buttons.DPadUp);
             Assert.Equal(31, Field<int>(Awards, "iSelectIndex"));
+            Keys(Microsoft.Xna.Framework.Input.Keys.Left);
+            Held(Microsoft.Xna.Framework.Input.Keys.Left);
+            Assert.Equal(30, Field<int>(Awards, "iSelectIndex"));
+            Keys(Microsoft.Xna.Framework.Input.Keys.Right);
             Idle(1);
             Assert.Equal(cAwardsState.sAwardDesc[31], Field<string>(Awards, "sMsg3"));
 

@@ -69,6 +69,11 @@ namespace Pong.Tests
             Assert.Equal(2, cComicState.iStartLevel);
             Keys(K.Up);
             Assert.Equal(0, cComicState.iStartLevel);
+
+            // A held arrow is not a new press.
+            Keys(K.Right);
+            Held(K.Right);
+            Assert.Equal(1, cComicState.iStartLevel);
         }
 
         [Fact]
@@ -78,6 +83,7 @@ namespace Pong.Tests
             {
                 StartGame(iLevel);
                 Assert.Equal(iLevel, cLevel.iLevel);
+                Assert.Equal(1 + iLevel * TheGame.iDifficulty * 2 / 240f, cLevel.fDifficultyVal);
                 Assert.Equal("Stage " + (iLevel + 1), Field<string>(InGame.GameMenu, "sStageText"));
                 Assert.Equal(cLevel.sTrialLevelStartText[iLevel], Field<string>(InGame.GameMenu, "sCaptionText"));
             }
@@ -126,6 +132,10 @@ namespace Pong.Tests
             Assert.Equal("completing stage 1", Field<string>(App.GetState(AS.AS_COMIC), "sMsg2"));
 
             PressUntil(K.Space, AS.AS_EOL);
+            Idle(20);
+            Assert.Equal(0, Field<int>(App.GetState(AS.AS_EOL), "iStage"));
+            Idle(11);
+            Assert.Equal(1, Field<int>(App.GetState(AS.AS_EOL), "iStage"));
             int iScore = InGame.Player[0].iScore;
             PressUntil(K.Space, AS.AS_INGAME);
             Assert.Equal(1, cLevel.iLevel);
@@ -206,6 +216,54 @@ namespace Pong.Tests
             Keys(K.Space);
             Assert.Equal(AS.AS_MAINMENU, App.eCurrentState);
             HS.CleanSetupOfHSTable();
+        }
+
+        [Fact]
+        public void ASpikerSteersTowardThePlayerAfterTheLevelHasScrolled()
+        {
+            StartGame(0);
+            Idle(70);
+            InGame.fScrollPos = 5000;
+            InGame.Player[0].vPosition = new Vector2(600, 300);
+            cAlien Spiker = System.Array.Find(InGame.AlienManager.Alien, a => !a.bActive);
+            Spiker.Init(new Vector2(5200, 300), (int)cAlien.ALIEN_TYPE.AT_SPIKER, 4);
+            Spiker.Update();
+            Assert.True(Field<Vector2>(Spiker, "vVelocity").X > 0);
+            Spiker.bActive = false;
+        }
+
+        [Fact]
+        public void APickupPlacedWhileTheEffectPoolWasFullIsCollected()
+        {
+            StartGame(0);
+            Idle(70);
+            cPlayer Player = InGame.Player[0];
+            foreach (cEffect e in InGame.EffectManager.Effect)
+                e.bActive = true;
+            cAlien Pickup = System.Array.Find(InGame.AlienManager.Alien, a => !a.bActive);
+            Pickup.Init(Vector2.Zero, 7, 0);
+            InGame.EffectManager.StopAllEffects();
+            Pickup.vPosition = Player.vPosition + new Vector2(InGame.fScrollPos + 40 - Pickup.iWidth / 2, 40 - Pickup.iHeight / 2);
+            int iScore = Player.iScore;
+
+            Pickup.CollideWithPlayer(0);
+            Assert.False(Pickup.bActive);
+            Assert.Equal(iScore + 100, Player.iScore);
+        }
+
+        [Fact]
+        public void PlayersAndManagersBuiltAgainAfterAnUnloadHaveLiveTextures()
+        {
+            InGame.Unload();
+            for (int i = 0; i < 4; i++)
+                InGame.Player[i] = new cPlayer();
+            InGame.EffectManager = new cEffectManager();
+            InGame.AlienManager = new cAlienManager();
+            InGame.BulletManager = new cBulletManager();
+            Assert.False(cEffectManager.Effects[0].pTexture.IsDisposed);
+            Assert.False(cAlienManager.Aliens[7].pTexture.IsDisposed);
+            Assert.False(InGame.BulletManager.pTexture.IsDisposed);
+            Assert.False(Field<Microsoft.Xna.Framework.Graphics.Texture2D[]>(InGame.Player[0], "Models")[0].IsDisposed);
         }
 
         [Theory]

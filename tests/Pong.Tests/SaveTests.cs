@@ -44,6 +44,7 @@ namespace Pong.Tests
             cHSState.GameLoadRequested = false;
             cHSState.GameSaveRequested = false;
             SetField(HS, "bNoSaveFlag", false);
+            SetField(HS, "result", null);
             HS.CleanSetupOfHSTable();
             Awards.iAwardFlags = 0;
             cLevel.iMaxStartLevel = 3;
@@ -93,7 +94,7 @@ namespace Pong.Tests
             cHSState.TitleDevice.IsConnected = false;
             cHSState.GameSaveRequested = true;
             HS.SaveUpdateLoop();
-            Assert.True(Guide.IsVisible);
+            Assert.NotNull(Field<IAsyncResult>(HS, "result"));
         }
 
         [Fact]
@@ -140,7 +141,8 @@ namespace Pong.Tests
         [InlineData(null)]
         [InlineData("<?xml version=\"1.0\"?><ArrayOfSHSTABLE><sHSTABLE><iScore>999999</iScore><iSaveID>3</iSaveID></sHSTABLE></ArrayOfSHSTABLE>")]
         [InlineData("not a save")]
-        public void AMissingOtherVersionOrUnreadableFileLeavesTheTable(string _sFile)
+        [InlineData("<?xml version=\"1.0\"?><ArrayOfSHSTABLE><sHSTABLE><iScore>999999</iScore><iSaveID>4</iSaveID></sHSTABLE><sHSTABLE /><sHSTABLE><iSaveID>2</iSaveID></sHSTABLE></ArrayOfSHSTABLE>")]
+        public void AMissingOtherVersionUnreadableOrShortFileLeavesTheTable(string _sFile)
         {
             HS.CleanSetupOfHSTable();
             if (_sFile != null)
@@ -237,6 +239,12 @@ namespace Pong.Tests
             Sound.StopMusic();
             Assert.Null(Sound.MusicCue);
             Assert.True(Music.IsStopped);
+            // The stopped track starts again, and so does the track of a bank built anew.
+            Sound.PlayMusic(Sounds.MUSIC_GAMEOVER);
+            Assert.True(Sound.MusicCue.IsPlaying);
+            Sound.ResetSoundBank();
+            Sound.PlayMusic(Sounds.MUSIC_GAMEOVER);
+            Assert.True(Sound.MusicCue.IsPlaying);
 
             Sound.SetVolumes(100, 0);
             Assert.Equal(0f, CategoryVolume("musicCategory"));
