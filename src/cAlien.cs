@@ -775,7 +775,7 @@ namespace Pong
                 // starts fSpecial2 at 7, so at difficulty 1 it reaches 0 after 35 frames.
                 case 8: //special
                     {
-                        fSpecial2 -= HUNTER_TURN_SPEED * cLevel.fDifficultyVal;
+                        fSpecial2 -= 0.2f * cLevel.fDifficultyVal;
                         vPosition.X += vVelocity.X;
                         // The Y velocity is subtracted, so a positive Y value moves the sprite up
                         // the screen.
@@ -1229,7 +1229,7 @@ namespace Pong
                         {
                             case 22: //bungee tail
                                 {
-                                    pInGameState.Player[_index].TakeDamage(delta, BUNGEE_MAX_VEL * cLevel.fDifficultyVal);
+                                    pInGameState.Player[_index].TakeDamage(delta, 12.0f * cLevel.fDifficultyVal);
                                     break;
                                 }
                             case 23: //widow tail

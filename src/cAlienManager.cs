@@ -414,11 +414,11 @@ namespace Pong
             // Counts down in frames, not scroll distance.
             if ((--iSpawn_Timers[(int)cAlien.ALIEN_TYPE.AT_WASP]) <= 0)
             {
-                // MT_BOOMBA2 is used here as the number 10. Each key collected cuts the wasp
-                // interval by a further 10 frames, and the interval never drops below 10 frames.
+                // Each key collected cuts the wasp interval by a further 10 frames, and the
+                // interval never drops below 10 frames.
                 iSpawn_Timers[(int)cAlien.ALIEN_TYPE.AT_WASP] = iSpawn_Reset_Timers[(int)cAlien.ALIEN_TYPE.AT_WASP] - iSpawn_WaspSpecialTimer;
-                if (iSpawn_Timers[(int)cAlien.ALIEN_TYPE.AT_WASP] < cAlienManager.MT_BOOMBA2)
-                    iSpawn_Timers[(int)cAlien.ALIEN_TYPE.AT_WASP] = cAlienManager.MT_BOOMBA2;
+                if (iSpawn_Timers[(int)cAlien.ALIEN_TYPE.AT_WASP] < 10)
+                    iSpawn_Timers[(int)cAlien.ALIEN_TYPE.AT_WASP] = 10;
                 _pos.X = ALIENS_RIGHT_LIMIT + IGS.fScrollPos;
                 _pos.Y = 100 + 520 * (float)Program.game.Rand.NextDouble();
                 CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_WASP, 1);
@@ -440,7 +440,7 @@ namespace Pong
                 // A zero counter is decremented to -1 on the next frame, so a wasp spawns straight
                 // away.
                 iSpawn_Timers[(int)cAlien.ALIEN_TYPE.AT_WASP] = 0;
-                iSpawn_WaspSpecialTimer += cAlienManager.MT_BOOMBA2;
+                iSpawn_WaspSpecialTimer += 10;
                 // Fighters come 40 units of distance sooner after each key, with 40 as the floor.
                 iSpawn_Reset_Timers[(int)cAlien.ALIEN_TYPE.AT_FIGHTER1] -= 40;
                 if (iSpawn_Reset_Timers[(int)cAlien.ALIEN_TYPE.AT_FIGHTER1] < 40)
@@ -485,9 +485,9 @@ namespace Pong
                 }
                 if (iSpawn_BonusDistance < (int)IGS.fScrollPos)
                 {
-                    // MT_BOOMBA2 acts as 10 here. Levels 0-9 give 1 (gem1 only), levels 10-19 give
-                    // 2 (gem1 or gem2), and level 20 and above are capped at 3 (all three gems).
-                    int Range = (cLevel.iLevel / cAlienManager.MT_BOOMBA2) + 1;
+                    // Levels 0-9 give 1 (gem1 only), levels 10-19 give 2 (gem1 or gem2), and level
+                    // 20 and above are capped at 3 (all three gems).
+                    int Range = (cLevel.iLevel / 10) + 1;
                     if (Range > 3)
                         Range = 3;
                     iSpawn_BonusDistance += iSpawnReset_BonusDistance;

@@ -189,7 +189,7 @@ namespace Pong
             if (InGameState.Player[Bullet[_b].iOwner].iSpecial[1] > 0 || InGameState.Player[Bullet[_b].iOwner].iSpecialCount[1] > 0)
             {
                 //Triple is fired
-                iBulletHeight = BULLET_WIDTH;
+                iBulletHeight = BULLET_HEIGHT * 2;
             }
             Vector2 pos1 = Bullet[_b].vPosition;
             pos1.X -= InGameState.fScrollPos;

@@ -102,7 +102,7 @@ namespace Pong
             {
                 HighScoreTable[i].iScore = (NUM_HIGHSCORE_ENTRIES - i) * 10000;
                 // Stage numbers also run from 100 down to 10.
-                HighScoreTable[i].iStage = (NUM_HIGHSCORE_ENTRIES - i) * NUM_HIGHSCORE_ENTRIES;
+                HighScoreTable[i].iStage = (NUM_HIGHSCORE_ENTRIES - i) * 10;
                 HighScoreTable[i].sGamertag = sHighScoreResetNames[i];
             }
         }

@@ -932,8 +932,7 @@ namespace Pong
             {
                 return;
             }
-            // Only one multiplier applies, checked in order x2, x3, then x10. The x10 case uses
-            // SPECIAL_BULLETS_DURATION, whose value is 10.
+            // Only one multiplier applies, checked in order x2, x3, then x10.
             if (iSpecial[3] > 0 || iSpecialCount[3] > 0)
             {
                 iScore += _amount * 2;
@@ -944,7 +943,7 @@ namespace Pong
             }
             else if (iSpecial[5] > 0 || iSpecialCount[5] > 0)
             {
-                iScore += _amount * SPECIAL_BULLETS_DURATION;
+                iScore += _amount * 10;
             }
             else
             {
@@ -1000,11 +999,11 @@ namespace Pong
             vPos = vPosition;
 
             // Pickups reset the duration instead of adding to it. A strength of at least
-            // SPECIAL_WIDTH lets a fresh pickup show at once.
+            // SPECIAL_START_SIZE lets a fresh pickup show at once.
             iSpecial[_what] = 240;
-            if (iSpecialCount[_what] < SPECIAL_WIDTH)
+            if (iSpecialCount[_what] < SPECIAL_START_SIZE)
             {
-                iSpecialCount[_what] = SPECIAL_WIDTH;
+                iSpecialCount[_what] = SPECIAL_START_SIZE;
             }
 
             vPos.X += GameState.fScrollPos;
