@@ -113,11 +113,11 @@ namespace Pong
 
             bool fix = false;
             // An alien with spawn type 1 is slid right past any active alien of nonzero spawn type
-            // whose span it overlaps. The first 200 slots are scanned.
+            // whose span it overlaps. Every slot is scanned.
             if (cAlienManager.Aliens[_which].iSpawnType == 1)
             {
                 //fix position we will drop on
-                for (int i = 0; i < 200; i++)
+                for (int i = 0; i < cAlienManager.MAX_ALIENS; i++)
                 {
                     cAlien a = pInGameState.AlienManager.Alien[i];
                     if (a.bActive)
@@ -192,7 +192,7 @@ namespace Pong
             {
                 // Alien 4 brings a type 20 partner with move type 2, and is then itself pinned to
                 // Y 60.
-                pInGameState.AlienManager.CreateAndPlaceAlien(_pos, 20, 2);
+                pInGameState.AlienManager.CreateAndPlaceAlien(_pos, 20, cAlienManager.MT_PONG);
 
                 vPosition.X += 24;
                 vPosition.Y = 60;
@@ -257,21 +257,21 @@ namespace Pong
                 // The widow places its two parts 236 pixels left. The second part goes 720 pixels
                 // lower.
                 _pos.X -= 236;
-                pInGameState.AlienManager.CreateAndPlaceAlien(_pos, 1, 0);
+                pInGameState.AlienManager.CreateAndPlaceAlien(_pos, 1, cAlienManager.MT_NONE);
                 _pos.Y += 720;
-                pInGameState.AlienManager.CreateAndPlaceAlien(_pos, 2, 0);
+                pInGameState.AlienManager.CreateAndPlaceAlien(_pos, 2, cAlienManager.MT_NONE);
             }
             else if (iAlienID == 0) //EOL
             {
 				//special eol to the level header area
-                pInGameState.AlienManager.CreateAndPlaceAlien(_pos, 3, 0);
+                pInGameState.AlienManager.CreateAndPlaceAlien(_pos, 3, cAlienManager.MT_NONE);
                 
                 Vector2 pos = vPosition;
 
 				pos.X -= 32*2.5f;
 				pos.Y -= 64*2.5f;
 				
-				pInGameState.EffectManager.CreateAndPlaceEffect(pos, 23);
+				pInGameState.EffectManager.CreateAndPlaceEffect(pos, cEffectManager.EFFECTS_TELE);
                 Sound.PlayCue(Sounds.ALIEN_EOL);
             }
             else if (iAlienID == 28) //wasps
@@ -317,7 +317,7 @@ namespace Pong
                 _pos.X -= 12;
                 _pos.Y -= 26;
 
-                iLinkedEffect = pInGameState.EffectManager.CreateAndPlaceEffect(_pos, 20);
+                iLinkedEffect = pInGameState.EffectManager.CreateAndPlaceEffect(_pos, cEffectManager.EFFECTS_TWINKLE);
             }
             else if (iAlienID == 5) //bungee
             {
@@ -352,7 +352,7 @@ namespace Pong
 
             switch (iMoveType)
             {
-                case 1: //animate
+                case cAlienManager.MT_WASP: //animate
                     {
                         bShadow = true;
 
@@ -376,7 +376,7 @@ namespace Pong
                             pos2 = vPosition;
                             pos2.X -= 12;
                             pos2.Y -= 12;
-                            int index = pInGameState.EffectManager.CreateAndPlaceEffect(pos2, 12);
+                            int index = pInGameState.EffectManager.CreateAndPlaceEffect(pos2, cEffectManager.EFFECTS_BLACKSMOKE);
 
                             if (index != -1)
                             {                                
@@ -389,7 +389,7 @@ namespace Pong
                         }
                         break;
                     }
-                case 2: //pong
+                case cAlienManager.MT_PONG: //pong
                     {
                         AI_MovePong();
 
@@ -398,7 +398,7 @@ namespace Pong
                         {
                             iDropTrailEffectTimer = BUNGEE_TRAIL_EFFECT_TIMER + (int)(BUNGEE_TRAIL_EFFECT_TIMER * (float)Program.game.Rand.NextDouble());
 
-                            pInGameState.EffectManager.CreateAndPlaceEffect(vPosition, 9);
+                            pInGameState.EffectManager.CreateAndPlaceEffect(vPosition, cEffectManager.EFFECTS_SPARKS);
                             Sound.PlayCue(Sounds.ALIEN_BUNGEE);
                         }
                         else
@@ -407,7 +407,7 @@ namespace Pong
                         }
                         break;
                     }
-                case 3: //boomba
+                case cAlienManager.MT_BOOMBA: //boomba
                     {
                         bShadow = true;
 
@@ -454,17 +454,17 @@ namespace Pong
 
                             // Type 5 with move type 8 is the bomb that follows the arc above. Init
                             // gives it a random velocity and fSpecial2 = 7.
-                            pInGameState.AlienManager.CreateAndPlaceAlien(pos, 5, 8);
+                            pInGameState.AlienManager.CreateAndPlaceAlien(pos, 5, cAlienManager.MT_BOMB);
 
                             pos.X -= 16;
                             pos.Y -= 8;
-                            pInGameState.EffectManager.CreateAndPlaceEffect(pos, 21);
+                            pInGameState.EffectManager.CreateAndPlaceEffect(pos, cEffectManager.EFFECTS_BOMBFLASH);
 
                             Sound.PlayCue(Sounds.EXPLOSION_SML);
                         }
                         break;
                     }
-                case 10: //pufferfish
+                case cAlienManager.MT_BOOMBA2: //pufferfish
                     {
                         bShadow = true;
 
@@ -524,17 +524,17 @@ namespace Pong
                             pos.X -= 10;
                             pos.Y += 25;
 
-                            pInGameState.AlienManager.CreateAndPlaceAlien(pos, 5, 8);
+                            pInGameState.AlienManager.CreateAndPlaceAlien(pos, 5, cAlienManager.MT_BOMB);
 
                             pos.X -= 34;
                             pos.Y -= 6;
-                            pInGameState.EffectManager.CreateAndPlaceEffect(pos, 21);
+                            pInGameState.EffectManager.CreateAndPlaceEffect(pos, cEffectManager.EFFECTS_BOMBFLASH);
 
                             Sound.PlayCue(Sounds.EXPLOSION_SML);
                         }
                         break;
                     }
-                case 4: //spiker
+                case cAlienManager.MT_SLOWHOME: //spiker
                     {
                         bShadow = true;
 
@@ -582,7 +582,7 @@ namespace Pong
 
                         break;
                     }
-                case 5: //bungee
+                case cAlienManager.MT_BIRD: //bungee
                     {
                         bShadow = true;
 
@@ -590,7 +590,7 @@ namespace Pong
                         vPosition.X += pInGameState.fScrollSpeed / 2.0f;
                         break;
                     }
-                case 9: //special
+                case cAlienManager.MT_FIGHTER2: //special
                     {
                         bShadow = true;
 
@@ -640,7 +640,7 @@ namespace Pong
                                 __pos = vPosition;
                                 __pos.X -= 11;
                                 __pos.Y -= 2;
-                                int index = pInGameState.EffectManager.CreateAndPlaceEffect(__pos, 8);
+                                int index = pInGameState.EffectManager.CreateAndPlaceEffect(__pos, cEffectManager.EFFECTS_SMOKETRAIL);
 
                                 if (index >= 0)
                                 {
@@ -654,7 +654,7 @@ namespace Pong
                         }
                         break;
                     }
-                case 6: //special
+                case cAlienManager.MT_FIGHTER: //special
                     {
                         bShadow = true;
 
@@ -696,7 +696,7 @@ namespace Pong
                                 __pos = vPosition;
                                 __pos.X -= 19;
                                 __pos.Y -= 14;
-                                int index = pInGameState.EffectManager.CreateAndPlaceEffect(__pos, 8);
+                                int index = pInGameState.EffectManager.CreateAndPlaceEffect(__pos, cEffectManager.EFFECTS_SMOKETRAIL);
 
                                 if (index >= 0)
                                 {
@@ -710,7 +710,7 @@ namespace Pong
                         }
                         break;
                     }
-                case 7: //special
+                case cAlienManager.MT_HUNTER: //special
                     {
                         bShadow = true;
 
@@ -757,7 +757,7 @@ namespace Pong
                                 Vector2 pos = vPosition;
                                 pos.X -= 16;
                                 pos.Y -= 16;
-                                int index = pInGameState.EffectManager.CreateAndPlaceEffect(pos, 24);
+                                int index = pInGameState.EffectManager.CreateAndPlaceEffect(pos, cEffectManager.EFFECTS_SPRANG);
                                 if (index >= 0)
                                 {
                                     pInGameState.EffectManager.Effect[index].fBaseAlpha = 0.5f;
@@ -773,7 +773,7 @@ namespace Pong
                 // This is a thrown-bomb arc. fSpecial2 acts as a vertical speed that falls by 0.2
                 // × difficulty each frame, and fSpecial accumulates it as a height. Bungee Init
                 // starts fSpecial2 at 7, so at difficulty 1 it reaches 0 after 35 frames.
-                case 8: //special
+                case cAlienManager.MT_BOMB: //special
                     {
                         fSpecial2 -= 0.2f * cLevel.fDifficultyVal;
                         vPosition.X += vVelocity.X;
@@ -802,7 +802,7 @@ namespace Pong
                             Vector2 pos = vPosition;
                             bActive = false;
 
-                            pInGameState.AlienManager.CreateAndPlaceAlien(pos, 6, 0);
+                            pInGameState.AlienManager.CreateAndPlaceAlien(pos, 6, cAlienManager.MT_NONE);
                             return;
                         }
                         break;
@@ -921,11 +921,11 @@ namespace Pong
             Vector4 __colour = Game1.ColDefs[0].ToVector4();
             if (_depth == 0)
             {
-                __colour.W = Program.game.fAlpha[0];
+                __colour.W = Program.game.fAlpha[Game1.STAGE_1_ALPHA];
             }
             else
             {
-                __colour.W = Program.game.fAlpha[2];
+                __colour.W = Program.game.fAlpha[Game1.STAGE_3_ALPHA];
             }
 
             // The effective alpha is the lower of the global fade and this alien's own 0-255 fade.
@@ -957,9 +957,9 @@ namespace Pong
                 __colour = Game1.ColDefs[6].ToVector4();
                 __colour.W = 0.3f;
                 // The shadow is 30% opaque, but never more than the global layer alpha.
-                if (__colour.W > Program.game.fAlpha[2])
+                if (__colour.W > Program.game.fAlpha[Game1.STAGE_3_ALPHA])
                 {
-                    __colour.W = Program.game.fAlpha[2];
+                    __colour.W = Program.game.fAlpha[Game1.STAGE_3_ALPHA];
                 }
 
                 Color clr2 = new Color(__colour);
@@ -1033,7 +1033,7 @@ namespace Pong
                         vec.X -= 50;
                         vec.Y -= 50;
 
-                        pInGameState.EffectManager.CreateAndPlaceEffect(vec, 11);
+                        pInGameState.EffectManager.CreateAndPlaceEffect(vec, cEffectManager.EFFECTS_COLLECTION);
 
                         switch (iAlienID) 
                         {
@@ -1061,7 +1061,7 @@ namespace Pong
 									Sound.PlayCue(Sounds.COLLECT_BONUS);
 
                                     pInGameState.Player[_index].AddToScore(100);
-                                    pInGameState.EffectManager.CreateAndPlaceEffect(vPosition, 2);
+                                    pInGameState.EffectManager.CreateAndPlaceEffect(vPosition, cEffectManager.EFFECTS_100POINTS);
                                     // iLinkedEffect was set in Init for IDs 7, 8 and 9; it is -1
                                     // when the effect pool was full.
                                     if (iLinkedEffect >= 0)
@@ -1075,7 +1075,7 @@ namespace Pong
 									Sound.PlayCue(Sounds.COLLECT_BONUS);
 
                                     pInGameState.Player[_index].AddToScore(200);
-                                    pInGameState.EffectManager.CreateAndPlaceEffect(vPosition, 3);
+                                    pInGameState.EffectManager.CreateAndPlaceEffect(vPosition, cEffectManager.EFFECTS_200POINTS);
                                     if (iLinkedEffect >= 0)
                                         pInGameState.EffectManager.Effect[iLinkedEffect].bActive = false;
 
@@ -1087,7 +1087,7 @@ namespace Pong
 									Sound.PlayCue(Sounds.COLLECT_BONUS);
 
                                     pInGameState.Player[_index].AddToScore(500);
-                                    pInGameState.EffectManager.CreateAndPlaceEffect(vPosition, 4);
+                                    pInGameState.EffectManager.CreateAndPlaceEffect(vPosition, cEffectManager.EFFECTS_500POINTS);
                                     if (iLinkedEffect >= 0)
                                         pInGameState.EffectManager.Effect[iLinkedEffect].bActive = false;
 
@@ -1282,11 +1282,11 @@ namespace Pong
             int index = 0;
             if ((int)(100.0f * (float)Program.game.Rand.NextDouble()) < 50)
             {
-                index = pInGameState.EffectManager.CreateAndPlaceEffect(vPos, 13);
+                index = pInGameState.EffectManager.CreateAndPlaceEffect(vPos, cEffectManager.EFFECTS_YELLOWEXPLOSION);
             }
             else
             {
-                index = pInGameState.EffectManager.CreateAndPlaceEffect(vPos, 10);
+                index = pInGameState.EffectManager.CreateAndPlaceEffect(vPos, cEffectManager.EFFECTS_JERREXPLOSION);
             }
 			
             int width = iWidth + (int)ExtraWidth;
@@ -1317,56 +1317,56 @@ namespace Pong
                 case 19: //crab
                     {
                         pInGameState.Player[_iplyrInd].AddToScore(100);
-                        pInGameState.EffectManager.CreateAndPlaceEffect(_vScorePos, 2);
+                        pInGameState.EffectManager.CreateAndPlaceEffect(_vScorePos, cEffectManager.EFFECTS_100POINTS);
                         pAwardsState.GiveAward(Awards.ALIEN_0);
                         break;
                     }
                 case 20:
                     {
                         pInGameState.Player[_iplyrInd].AddToScore(200);
-                        pInGameState.EffectManager.CreateAndPlaceEffect(_vScorePos, 3);
+                        pInGameState.EffectManager.CreateAndPlaceEffect(_vScorePos, cEffectManager.EFFECTS_200POINTS);
                         pAwardsState.GiveAward(Awards.ALIEN_5);
                         break;
                     }
                 case 24: //wasp
                     {
                         pInGameState.Player[_iplyrInd].AddToScore(200);
-                        pInGameState.EffectManager.CreateAndPlaceEffect(_vScorePos, 3);
+                        pInGameState.EffectManager.CreateAndPlaceEffect(_vScorePos, cEffectManager.EFFECTS_200POINTS);
                         pAwardsState.GiveAward(Awards.ALIEN_3);
                         break;
                     }
                 case 26: //wasp2
                     {
                         pInGameState.Player[_iplyrInd].AddToScore(100);
-                        pInGameState.EffectManager.CreateAndPlaceEffect(_vScorePos, 2);
+                        pInGameState.EffectManager.CreateAndPlaceEffect(_vScorePos, cEffectManager.EFFECTS_100POINTS);
                         pAwardsState.GiveAward(Awards.ALIEN_2);
                         break;
                     }
                 case 25: //fighter
                     {
                         pInGameState.Player[_iplyrInd].AddToScore(500);
-                        pInGameState.EffectManager.CreateAndPlaceEffect(_vScorePos, 4);
+                        pInGameState.EffectManager.CreateAndPlaceEffect(_vScorePos, cEffectManager.EFFECTS_500POINTS);
                         pAwardsState.GiveAward(Awards.ALIEN_6);
                         break;
                     }
                 case 28: //fighter2
                     {
                         pInGameState.Player[_iplyrInd].AddToScore(200);
-                        pInGameState.EffectManager.CreateAndPlaceEffect(_vScorePos, 3);
+                        pInGameState.EffectManager.CreateAndPlaceEffect(_vScorePos, cEffectManager.EFFECTS_200POINTS);
                         pAwardsState.GiveAward(Awards.ALIEN_1);
                         break;
                     }
                 case 27: //freddy
                     {
                         pInGameState.Player[_iplyrInd].AddToScore(500);
-                        pInGameState.EffectManager.CreateAndPlaceEffect(_vScorePos, 4);
+                        pInGameState.EffectManager.CreateAndPlaceEffect(_vScorePos, cEffectManager.EFFECTS_500POINTS);
                         pAwardsState.GiveAward(Awards.ALIEN_4);
                         break;
                     }
                 case 29: //wasp2
                     {
                         pInGameState.Player[_iplyrInd].AddToScore(200);
-                        pInGameState.EffectManager.CreateAndPlaceEffect(_vScorePos, 3);
+                        pInGameState.EffectManager.CreateAndPlaceEffect(_vScorePos, cEffectManager.EFFECTS_200POINTS);
                         break;
                     }
                 case 30: //boss crab thing
@@ -1380,7 +1380,7 @@ namespace Pong
                             _vScorePos.X += (int)(300.0f * (float)Program.game.Rand.NextDouble()) - 300/2;
                             _vScorePos.Y += (int)(300.0f * (float)Program.game.Rand.NextDouble()) - 300/2;
 
-                            pInGameState.EffectManager.CreateAndPlaceEffect(_vScorePos, 4);
+                            pInGameState.EffectManager.CreateAndPlaceEffect(_vScorePos, cEffectManager.EFFECTS_500POINTS);
                         }
                         break;
                     }

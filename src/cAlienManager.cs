@@ -317,7 +317,7 @@ namespace Pong
 
                             _pos.X = GlobalVars.GAME_DEFAULT_WIDTH + IGS.fScrollPos;
                             _pos.Y = GlobalVars.GAME_DEFAULT_HEIGHT / 2;
-                            CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_BUNGEETRACK, 0);
+                            CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_BUNGEETRACK, MT_NONE);
 
                             break;
 
@@ -328,7 +328,7 @@ namespace Pong
                             int ChanceForPit = (int)(3 * (float)Program.game.Rand.NextDouble());
                             _pos.Y = ChanceForPit * 200;
 
-                            CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_PITA, 0);
+                            CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_PITA, MT_NONE);
                             Sound.PlayCue(Sounds.ALIEN_PITA);
                             break;
 
@@ -339,7 +339,7 @@ namespace Pong
                             // Rows at minus half, zero and plus half the screen height.
                             _pos.Y = (-GlobalVars.GAME_DEFAULT_HEIGHT / 2) + ChanceForWall * (GlobalVars.GAME_DEFAULT_HEIGHT / 2);
 
-                            CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_WALL, 0);
+                            CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_WALL, MT_NONE);
                             break;
 
                         case (int)cAlien.ALIEN_TYPE.AT_SPIKER:
@@ -347,7 +347,7 @@ namespace Pong
                             _pos.X = GlobalVars.GAME_DEFAULT_WIDTH + IGS.fScrollPos;
                             // Y falls between 100 and 620.
                             _pos.Y = 100 + 520 * (float)Program.game.Rand.NextDouble();
-                            CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_SPIKER, 4);
+                            CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_SPIKER, MT_SLOWHOME);
                             Sound.PlayCue(Sounds.ALIEN_SPIKER);
                             break;
 
@@ -355,7 +355,7 @@ namespace Pong
 
                             _pos.X = GlobalVars.GAME_DEFAULT_WIDTH + IGS.fScrollPos;
                             _pos.Y = 100 + 520 * (float)Program.game.Rand.NextDouble();
-                            CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_BIRD, 5);
+                            CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_BIRD, MT_BIRD);
                             break;
 
                         case (int)cAlien.ALIEN_TYPE.AT_FIGHTER1:
@@ -363,7 +363,7 @@ namespace Pong
                             // Below level 30 this slot always gives a normal fighter.
                             if (cLevel.iLevel < 30)
                             {
-                                CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_FIGHTER1, 6);
+                                CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_FIGHTER1, MT_FIGHTER);
                             }
                             else
                             {
@@ -373,11 +373,11 @@ namespace Pong
                                 int ChanceForBoss = (int)(100 * cLevel.fDifficultyVal * (float)Program.game.Rand.NextDouble());
                                 if (ChanceForBoss < 100)
                                 {
-                                    CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_FIGHTER1, 6);
+                                    CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_FIGHTER1, MT_FIGHTER);
                                 }
                                 else
                                 {
-                                    CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_FIGHTERBOSS, 9);
+                                    CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_FIGHTERBOSS, MT_FIGHTER2);
                                 }
                             }
                             break;
@@ -385,13 +385,13 @@ namespace Pong
 
                             _pos.X = GlobalVars.GAME_DEFAULT_WIDTH + IGS.fScrollPos;
                             _pos.Y = IGS.Player[0].vPosition.Y - 40f;
-                            CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_HUNTER, 3);
+                            CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_HUNTER, MT_BOOMBA);
 
                             break;
 
                         case (int)cAlien.ALIEN_TYPE.AT_SENTRY:
 
-                            CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_SENTRY, 7);
+                            CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_SENTRY, MT_HUNTER);
 
                             break;
 
@@ -399,13 +399,13 @@ namespace Pong
 
                             _pos.X = GlobalVars.GAME_DEFAULT_WIDTH + IGS.fScrollPos;
                             _pos.Y = IGS.Player[0].vPosition.Y - 60f;
-                            CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_HELLMINE, 10);
+                            CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_HELLMINE, MT_BOOMBA2);
 
                             break;
 
                         case (int)cAlien.ALIEN_TYPE.AT_FIGHTERBOSS:
 
-                            CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_FIGHTERBOSS, 9);
+                            CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_FIGHTERBOSS, MT_FIGHTER2);
                             break;
                     }
                 }
@@ -421,7 +421,7 @@ namespace Pong
                     iSpawn_Timers[(int)cAlien.ALIEN_TYPE.AT_WASP] = 10;
                 _pos.X = ALIENS_RIGHT_LIMIT + IGS.fScrollPos;
                 _pos.Y = 100 + 520 * (float)Program.game.Rand.NextDouble();
-                CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_WASP, 1);
+                CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_WASP, MT_WASP);
                 Sound.PlayCue(Sounds.ALIEN_WASP);
             }
 
@@ -436,7 +436,7 @@ namespace Pong
                 _pos.X = GlobalVars.GAME_DEFAULT_WIDTH + 300 + IGS.fScrollPos;
                 // Y falls between 80 and 540.
                 _pos.Y = 130f + (ALIENS_BOTTOM_LIMIT - 100) * (float)Program.game.Rand.NextDouble() - 50;
-                CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_TELEPORT, 0);
+                CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_TELEPORT, MT_NONE);
                 // A zero counter is decremented to -1 on the next frame, so a wasp spawns straight
                 // away.
                 iSpawn_Timers[(int)cAlien.ALIEN_TYPE.AT_WASP] = 0;
@@ -463,14 +463,14 @@ namespace Pong
                         int ChanceForType = (int)(100 * (float)Program.game.Rand.NextDouble());
                         if (ChanceForType < 2) // 2% chance to spawn this one
                         {
-                            CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_AMMO, 0);
+                            CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_AMMO, MT_NONE);
                         }
                         else if (ChanceForType < 80)// 78% chance to spawn this one
                         {
-                            CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_HEALTH, 0);
+                            CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_HEALTH, MT_NONE);
                         }
                         else // 20% chance to spawn this one
-                            CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_AMMOFULL, 0);
+                            CreateAndPlaceAlien(_pos, (int)cAlien.ALIEN_TYPE.AT_AMMOFULL, MT_NONE);
                     }
                 }
                 if (iSpawn_MultiDistance < (int)IGS.fScrollPos)
@@ -481,7 +481,7 @@ namespace Pong
                     _pos.Y = 130f + (ALIENS_BOTTOM_LIMIT - 100) * (float)Program.game.Rand.NextDouble() - 24;
                     // Gives index 13, 14 or 15: multi2, multi3 or multi10 in sNAMES.
                     int ChanceForGem = 13 + (int)(3 * (float)Program.game.Rand.NextDouble());
-                    CreateAndPlaceAlien(_pos, ChanceForGem, 0);
+                    CreateAndPlaceAlien(_pos, ChanceForGem, MT_NONE);
                 }
                 if (iSpawn_BonusDistance < (int)IGS.fScrollPos)
                 {
@@ -495,7 +495,7 @@ namespace Pong
                     _pos.Y = 130f + (ALIENS_BOTTOM_LIMIT - 100) * (float)Program.game.Rand.NextDouble() - 24;
                     // Gives index 7, 8 or 9, the gem entries in sNAMES, depending on Range.
                     int ChanceForGem = 7 + (int)(Range * (float)Program.game.Rand.NextDouble());   //bonus items are listed in sequential order together
-                    CreateAndPlaceAlien(_pos, ChanceForGem, 0);
+                    CreateAndPlaceAlien(_pos, ChanceForGem, MT_NONE);
                 }
                 if (iSpawn_PowerupDistance < (int)IGS.fScrollPos)
                 {
@@ -508,7 +508,7 @@ namespace Pong
                         _pos.Y = 130f + (ALIENS_BOTTOM_LIMIT - 100) * (float)Program.game.Rand.NextDouble() - 24;
                         // Gives index 16, 17 or 18: shield, bpower or bspeed in sNAMES.
                         int ChanceForGem = 16 + (int)(3 * (float)Program.game.Rand.NextDouble());
-                        CreateAndPlaceAlien(_pos, ChanceForGem, 0);
+                        CreateAndPlaceAlien(_pos, ChanceForGem, MT_NONE);
                     }
                 }
             }

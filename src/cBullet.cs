@@ -89,7 +89,7 @@ namespace Pong
             }
 
             // Find out if we are off screen
-            if ((vPosition.X > InGameState.fScrollPos + 1280) || (vPosition.X < InGameState.fScrollPos - 32))
+            if ((vPosition.X > InGameState.fScrollPos + Game1.SCREEN_WIDTH) || (vPosition.X < InGameState.fScrollPos - cBulletManager.BULLET_WIDTH))
             {
                 bActive = false;
                 return;
@@ -143,9 +143,9 @@ namespace Pong
 
             //Draw functions
             Vector4 vBulletColor = Game1.ColDefs[0].ToVector4();
-            vBulletColor.W = Program.game.fAlpha[2];
+            vBulletColor.W = Program.game.fAlpha[Game1.STAGE_3_ALPHA];
             // Fades from 1 to 0 over BULLET_FADE_TIMER frames, e.g. 1 - 30/60 = 0.5 at frame 30.
-            // It only ever lowers the global fAlpha[2].
+            // It only ever lowers the global STAGE_3_ALPHA fade.
             float bloop = 1.0f - (float)(iFadeTimer) / BULLET_FADE_TIMER;
             if (bloop < vBulletColor.W)
             {
@@ -160,13 +160,13 @@ namespace Pong
             Rectangle r, s;
             r.X = 0;
             r.Y = 0;
-            r.Width = 32;
-            r.Height = 16;
+            r.Width = cBulletManager.BULLET_WIDTH;
+            r.Height = cBulletManager.BULLET_HEIGHT;
 
             s.X = (int)DrawMe.X;
             s.Y = (int)DrawMe.Y;
-            s.Width = 32;
-            s.Height = 16;
+            s.Width = cBulletManager.BULLET_WIDTH;
+            s.Height = cBulletManager.BULLET_HEIGHT;
 
             //Adjust rectangle dimensions for the bullet type
             if (iType == cBullet.BULLET_ENEMY)

@@ -72,12 +72,12 @@ namespace Pong
             //Check for collisions for active bullets that aren't blown up
             for (int i = 0; i < MAX_BULLETS; i++)
             {
-                // Fading bullets (iState 1) have already hit something and must not collide again
+                // Fading bullets have already hit something and must not collide again
                 // while they drift out.
-                if (Bullet[i].bActive == true && Bullet[i].iState != 1)
+                if (Bullet[i].bActive == true && Bullet[i].iState != cBullet.BS_FADING)
                 {
                     //Collide with all enemies on screen
-                    for (int j = 0; j < 200; j++)
+                    for (int j = 0; j < cAlienManager.MAX_ALIENS; j++)
                     {
                         // Alien skipped when iCollideType is 0 or 3, or when it is 2 unless
                         // iAlienID is 20; one bullet hits at most one alien per frame.

@@ -94,17 +94,17 @@ namespace Pong
             switch (iEffectID)
             {
 
-                case 9:
+                case cEffectManager.EFFECTS_SPARKS:
 
-                    // Effect type 9 gets a random size from 32 to just under 64 on each axis.
+                    // Sparks get a random size from 32 to just under 64 on each axis.
                     iDrawHeight = (Int32)((Single)Program.game.Rand.NextDouble() * 32 + 32);
                     iDrawWidth = (Int32)((Single)Program.game.Rand.NextDouble() * 32 + 32);
 
                     break;
-                case 10:
-                case 11:
-                case 12:
-                case 13:
+                case cEffectManager.EFFECTS_JERREXPLOSION:
+                case cEffectManager.EFFECTS_COLLECTION:
+                case cEffectManager.EFFECTS_BLACKSMOKE:
+                case cEffectManager.EFFECTS_YELLOWEXPLOSION:
                     break;
             }
         }
@@ -192,9 +192,9 @@ namespace Pong
             switch (iEffectID)
             {
 
-                case 21:
-                    // Type 21 also moves with the scroll, so it stays fixed on screen rather than
-                    // in the world.
+                case cEffectManager.EFFECTS_BOMBFLASH:
+                    // The bomb flash also moves with the scroll, so it stays fixed on screen rather
+                    // than in the world.
                     vPosition.X += ingame.fScrollSpeed;
                     break;
 
@@ -253,7 +253,7 @@ namespace Pong
             (Int32)iDrawHeight);
 
             Vector4 vCol = Game1.ColDefs[iColor].ToVector4();
-            vCol.W = Program.game.fAlpha[2];
+            vCol.W = Program.game.fAlpha[Game1.STAGE_3_ALPHA];
 
             // Alpha is the lowest of the global fade, fBaseAlpha and, for fading types, the
             // remaining fraction of life.

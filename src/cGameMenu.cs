@@ -75,13 +75,13 @@ namespace Pong
             switch (eState)
             {
                 case GAMESTATE.GS_FADEUP:
-                    SetAlpha(Program.game.fAlpha[0] + _fTimeDelta / FADE_TIME);
-                    if (Program.game.fAlpha[0] >= 1)
+                    SetAlpha(Program.game.fAlpha[Game1.STAGE_1_ALPHA] + _fTimeDelta / FADE_TIME);
+                    if (Program.game.fAlpha[Game1.STAGE_1_ALPHA] >= 1)
                         eState = GAMESTATE.GS_PLAYING;
                     break;
                 case GAMESTATE.GS_FADEDOWN:
-                    SetAlpha(Program.game.fAlpha[0] - _fTimeDelta / FADE_TIME);
-                    if (Program.game.fAlpha[0] <= 0)
+                    SetAlpha(Program.game.fAlpha[Game1.STAGE_1_ALPHA] - _fTimeDelta / FADE_TIME);
+                    if (Program.game.fAlpha[Game1.STAGE_1_ALPHA] <= 0)
                         FinishLevel();
                     return;
             }

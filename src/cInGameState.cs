@@ -191,7 +191,7 @@ namespace Pong
             base.Draw(_Drawer);
 
             Vector4 vCol = Game1.ColDefs[0].ToVector4();
-            vCol.W = Program.game.fAlpha[0];
+            vCol.W = Program.game.fAlpha[Game1.STAGE_1_ALPHA];
 
             Color col = new Color(vCol * 1.0f);
 
@@ -257,11 +257,11 @@ namespace Pong
 
 
             vCol = Game1.ColDefs[0].ToVector4();
-            vCol.W = Program.game.fAlpha[2];
+            vCol.W = Program.game.fAlpha[Game1.STAGE_3_ALPHA];
             Color colPlayer0 = new Color(vCol );
 
             vCol = Game1.ColDefs[6].ToVector4();
-            vCol.W = Program.game.fAlpha[2];
+            vCol.W = Program.game.fAlpha[Game1.STAGE_3_ALPHA];
             Color col2 = new Color(vCol);
 
              
@@ -280,7 +280,7 @@ namespace Pong
                 {
                     
                     vCol = Game1.ColDefs[i].ToVector4();
-                    vCol.W = Program.game.fAlpha[2];
+                    vCol.W = Program.game.fAlpha[Game1.STAGE_3_ALPHA];
                     Color ccol = new Color(vCol );
 
                     strOut = "P" + (i + 1) + ": " + Player[i].iScore;

@@ -358,7 +358,7 @@ namespace Pong
                     // bullet smoke
                     vBullet.X += GameState.fScrollPos + GameState.fScrollSpeed + 24;
                     vBullet.Y -= 32;
-                    GameState.EffectManager.CreateAndPlaceEffect(vBullet, 15);
+                    GameState.EffectManager.CreateAndPlaceEffect(vBullet, cEffectManager.EFFECTS_GUNFLASH);
                     
 
 
@@ -469,7 +469,7 @@ namespace Pong
                         Vector2 vPos = vPosition;
                         vPos.X += 8 + GameState.fScrollPos;
                         vPos.Y += (8 + (int)(Program.game.Rand.NextDouble() * 16));
-                        int iEffectIndex = GameState.EffectManager.CreateAndPlaceEffect(vPos, 7);
+                        int iEffectIndex = GameState.EffectManager.CreateAndPlaceEffect(vPos, cEffectManager.EFFECTS_DUST2);
                         GameState.EffectManager.Effect[iEffectIndex].fBaseAlpha = 0.2f;
                     }
                     else
@@ -597,20 +597,20 @@ namespace Pong
                 vColor = Game1.ColDefs[iIndex].ToVector4();
             }
 
-            vColor.W = Program.game.fAlpha[2];
+            vColor.W = Program.game.fAlpha[Game1.STAGE_3_ALPHA];
             Color col = new Color(vColor);
 
             vColor = Game1.ColDefs[0].ToVector4();
-            vColor.W = Program.game.fAlpha[2];
+            vColor.W = Program.game.fAlpha[Game1.STAGE_3_ALPHA];
             Color darkcol = new Color(vColor);
 
             vColor = Game1.ColDefs[0].ToVector4();
-            vColor.W = Program.game.fAlpha[2] * 1.0f;
+            vColor.W = Program.game.fAlpha[Game1.STAGE_3_ALPHA] * 1.0f;
             Color shadcol = new Color(vColor);
 
 
             Color gamertagcolor = Color.Silver;
-            gamertagcolor.A = (byte)(Program.game.fAlpha[2] * 255);
+            gamertagcolor.A = (byte)(Program.game.fAlpha[Game1.STAGE_3_ALPHA] * 255);
             _Drawer.DrawString(Program.game.Menu.Font1, sGamertag, vPosition, gamertagcolor, 0, Vector2.Zero, 1, SpriteEffects.None, 0);
 
 
@@ -684,7 +684,7 @@ namespace Pong
             {
                 vColor = Game1.ColDefs[14].ToVector4();
             }
-            vColor.W = Program.game.fAlpha[2];
+            vColor.W = Program.game.fAlpha[Game1.STAGE_3_ALPHA];
             col = new Color(vColor);
 
             // Health is treated as 0 to 100 and scaled to a 64-pixel bar. For example, health 50
@@ -710,7 +710,7 @@ namespace Pong
             {
                 vColor = Game1.ColDefs[9].ToVector4();
             }
-            vColor.W = Program.game.fAlpha[2];
+            vColor.W = Program.game.fAlpha[Game1.STAGE_3_ALPHA];
             col = new Color(vColor);
 
             float fHealthPercent;
@@ -1016,7 +1016,7 @@ namespace Pong
                     GameState.EffectManager.Effect[iShieldIndex].bActive = false;
 
                 }
-                iShieldIndex = GameState.EffectManager.CreateAndPlaceEffect(vPos, 17);
+                iShieldIndex = GameState.EffectManager.CreateAndPlaceEffect(vPos, cEffectManager.EFFECTS_SHIELD);
             }
             if (_what == 1)
             {
@@ -1024,7 +1024,7 @@ namespace Pong
                 {
                     GameState.EffectManager.Effect[iBPowerIndex].bActive = false;
                 }
-                iBPowerIndex = GameState.EffectManager.CreateAndPlaceEffect(vPos, 18);
+                iBPowerIndex = GameState.EffectManager.CreateAndPlaceEffect(vPos, cEffectManager.EFFECTS_BPOWER);
                 iSpecial[_what] = 600;
             }
             if (_what == 2)
@@ -1033,7 +1033,7 @@ namespace Pong
                 {
                     GameState.EffectManager.Effect[iBSpeedIndex].bActive = false;
                 }
-                iBSpeedIndex = GameState.EffectManager.CreateAndPlaceEffect(vPos, 19);
+                iBSpeedIndex = GameState.EffectManager.CreateAndPlaceEffect(vPos, cEffectManager.EFFECTS_BSPEED);
                 iSpecial[_what] = 600;
             }
 
@@ -1113,7 +1113,7 @@ namespace Pong
 
             // The hit flash effect follows the player in Update and is switched off when
             // iOuchTimer runs out.
-            iOuchIndex = GameState.EffectManager.CreateAndPlaceEffect(vBullet, 16);
+            iOuchIndex = GameState.EffectManager.CreateAndPlaceEffect(vBullet, cEffectManager.EFFECTS_OUCH);
         }
 
         // -- statics
