@@ -827,7 +827,7 @@ namespace Pong
             }
 
             //check for collision
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < Game1.MAX_GAMERS; i++)
             {
                 // Only players that have a controller and are alive are tested. Each call may
                 // deactivate this alien.

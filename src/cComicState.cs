@@ -142,7 +142,7 @@ namespace Pong
                     cHSState hs = (cHSState)Program.game.AppState.GetState(cAppState.APP_STATES.AS_HS);
                     // All four player slots are offered to the high score table, whether or not
                     // they joined, using the 1-based stage number.
-                    for (int i = 0; i < 4; i++)
+                    for (int i = 0; i < Game1.MAX_GAMERS; i++)
                     {
                         hs.PutMeInHighScoreTable(InGameState.Player[i].iScore, cLevel.iLevel +1,InGameState.Player[i].sGamertag );
                     }
@@ -180,7 +180,7 @@ namespace Pong
             {
                 ButtonHelp.sButtonHelp3 = "Buy";
                 ButtonHelp.sButtonHelp4 = "";
-                for (int i = 0; i < 4; ++i)
+                for (int i = 0; i < Game1.MAX_GAMERS; ++i)
                 {
                     if (Game1.PadInput[i].Buttons.Y == ButtonState.Pressed)
                     {
@@ -248,7 +248,7 @@ namespace Pong
                 }
                 else
                 {
-                    for (int i = 0; i < 4; ++i)
+                    for (int i = 0; i < Game1.MAX_GAMERS; ++i)
                     {
                         // On the single-player start screen only the pad at iStartPlayerIndex is
                         // read. Every other event accepts input from all four pads.
@@ -460,8 +460,8 @@ namespace Pong
             _Drawer.Draw(Background, v2PicPos, vOrange);
 
             // scaled border for mode selection
-            v2PicPos.X = (1280 - fBorderXSize) / 2;
-            v2PicPos.Y = (720 - fBorderYSize) / 2;
+            v2PicPos.X = (Game1.SCREEN_WIDTH - fBorderXSize) / 2;
+            v2PicPos.Y = (Game1.SCREEN_HEIGHT - fBorderYSize) / 2;
             rect = new Rectangle((int)v2PicPos.X, (int)v2PicPos.Y, (int)fBorderXSize, (int)fBorderYSize);
             _Drawer.Draw(Border, rect, vOrange);
 
@@ -487,7 +487,7 @@ namespace Pong
                 iEvent == COMIC_EVENTS.CS_GAMEOVER_MULTI)
             {
                 v2Pos.Y += 200;
-                for (int i = 0; i < 4; ++i)
+                for (int i = 0; i < Game1.MAX_GAMERS; ++i)
                 {
                     // Only slots with a controller assigned get a score line, and each one is
                     // drawn in that player's colour.

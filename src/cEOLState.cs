@@ -74,7 +74,7 @@ namespace Pong
 			int iNumPlayers = 0;
 			// The oxygen bonus is the average health of players with a controller assigned; with
 			// none assigned iNumPlayers stays 0 and the division throws.
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < Game1.MAX_GAMERS; i++)
 			{
 				if (cPlayer.iControllerIndex[InGameState.Player[i].iIndex] != -1)
 				{
@@ -107,7 +107,7 @@ namespace Pong
 			if (Guide.IsTrialMode)
 			{
 				ButtonHelp.sButtonHelp3 = "Buy";
-				for (int i = 0; i < 4; i++)
+				for (int i = 0; i < Game1.MAX_GAMERS; i++)
 				{
 					GamePadButtons PadButton = Game1.PadInput[i].Buttons;
 
@@ -151,7 +151,7 @@ namespace Pong
 						if (iSub == 0)
 							iSub = 1;
 
-						for (int i = 0; i < 4; i++)
+						for (int i = 0; i < Game1.MAX_GAMERS; i++)
 						{
 							InGameState.Player[i].AddToScore(iSub);
 						}
@@ -184,7 +184,7 @@ namespace Pong
 						if (iSub == 0)
 							iSub = 1;
 
-						for (int i = 0; i < 4; i++)
+						for (int i = 0; i < Game1.MAX_GAMERS; i++)
 						{
 							InGameState.Player[i].AddToScore(iSub);
 						}
@@ -203,7 +203,7 @@ namespace Pong
 					// Runs once: the stage advances before the awards so health and ammo are never
 					// granted twice.
 					iStage++;
-					for (int i = 0; i < 4; i++)
+					for (int i = 0; i < Game1.MAX_GAMERS; i++)
 				{
 					InGameState.Player[i].AddHealth(50f);
 					InGameState.Player[i].AddAmmo(25);
@@ -220,7 +220,7 @@ namespace Pong
 			// times the waits of stages 0 and 2.
 			if ((-- iTimer) < 0)
 			{
-				for (int i = 0; i < 4; i++)
+				for (int i = 0; i < Game1.MAX_GAMERS; i++)
 				{
 					if (Game1.KeyInput.IsKeyDown(Keys.Space))
 						if (!Game1.OldKeyInput.IsKeyDown(Keys.Space))
@@ -256,7 +256,7 @@ namespace Pong
 					// Skipping the count early still pays out what remains: before the oxygen
 					// stage both bonuses and health are added at once, and during the oxygen stage
 					// only health.
-					for (int i = 0; i < 4; i++)
+					for (int i = 0; i < Game1.MAX_GAMERS; i++)
 					{
 						if (iStage < 3)
 						{
@@ -298,7 +298,7 @@ namespace Pong
 			v2WindowSpot.X = 270;
 			v2WindowSpot.Y = 140;
 
-			Rectangle WindowRect = new Rectangle((int)v2WindowSpot.X, (int)v2WindowSpot.Y, 740, 440);
+			Rectangle WindowRect = new Rectangle((int)v2WindowSpot.X, (int)v2WindowSpot.Y, cComicState.MAX_BORDER_X_SIZE, cComicState.MAX_BORDER_Y_SIZE);
 
 
 			_Drawer.Draw(Border, WindowRect, Coler);
@@ -373,7 +373,7 @@ namespace Pong
 
 
 
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < Game1.MAX_GAMERS; i++)
 			{
 				// Here the controller check uses the slot number directly.
 				if (cPlayer.iControllerIndex[i] != -1)

@@ -39,7 +39,7 @@ namespace Pong
         public static bool GameSaveRequested = false;
         public static bool GameLoadRequested = false;
         public static StorageDevice TitleDevice = null;
-        public static StorageDevice[] PlayerDevice = new StorageDevice[4];
+        public static StorageDevice[] PlayerDevice = new StorageDevice[Game1.MAX_GAMERS];
         public static int CurPlayerDeviceRequest = -1;
         private bool bNoSaveFlag;
         private IAsyncResult result;
@@ -132,7 +132,7 @@ namespace Pong
             if (--iTimer <= 0)
             {
                 //check for any key
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < Game1.MAX_GAMERS; i++)
                 {
                     // The key is checked inside the pad loop, but it only sets the same flag, so
                     // repeating it is harmless.
@@ -316,7 +316,7 @@ namespace Pong
                             NoGuar = (PlayerIndex)(cComicState.iStartPlayerIndex);
                         }
 
-                        for (; (int)NoGuar < 4; NoGuar++)
+                        for (; (int)NoGuar < Game1.MAX_GAMERS; NoGuar++)
                         {
                             if (Game1.PadInput[(int)NoGuar].IsConnected == true)
                             {

@@ -30,7 +30,7 @@ namespace Pong
         
         public Texture2D[] Background;
 
-        public cPlayer[] Player = new cPlayer[4];
+        public cPlayer[] Player = new cPlayer[Game1.MAX_GAMERS];
         public cAlienManager AlienManager;
         public cEffectManager EffectManager;
         public cBulletManager BulletManager;
@@ -69,7 +69,7 @@ namespace Pong
             str = "backgrounds/bgplay";
             Background[5] = Program.game.Content.Load<Texture2D>(str);
 
-            for (Int32 i = 0; i < 4; ++i)
+            for (Int32 i = 0; i < Game1.MAX_GAMERS; ++i)
             {
                 Player[i] = new cPlayer();
             }
@@ -128,7 +128,7 @@ namespace Pong
                     // NUM_LOGICALS_PER_FRAME at 1 the players get the whole delta.
                     Single fTimeDelta = _fTimeDelta / (Single)NUM_LOGICALS_PER_FRAME;
 
-                    for (Int32 i = 0; i < 4; ++i)
+                    for (Int32 i = 0; i < Game1.MAX_GAMERS; ++i)
                     {
                         Player[i].Update(fTimeDelta);
 
@@ -147,7 +147,7 @@ namespace Pong
                 {
                     // Subtracting rather than zeroing keeps any overshoot for the next chunk.
                     fAccumulatedScrollScore -= 10;
-                    for (Int32 i = 0; i < 4; ++i)
+                    for (Int32 i = 0; i < Game1.MAX_GAMERS; ++i)
                     {
                         Player[i].AddToScore(10);
                     }
@@ -220,7 +220,7 @@ namespace Pong
             EffectManager.Draw(_Drawer, 0);
             BulletManager.Draw(_Drawer);
 
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < Game1.MAX_GAMERS; i++)
             {
                 Player[i].Draw(_Drawer);
             }
@@ -272,7 +272,7 @@ namespace Pong
 
             vTextPos.X = 100;
             vTextPos.Y = 64;
-            for (int i = 0; i < 4; ++i)
+            for (int i = 0; i < Game1.MAX_GAMERS; ++i)
             {
                 // Only slots whose controller index is not -1 get a score line, and shown scores
                 // pack left-to-right 160 pixels apart.
@@ -343,7 +343,7 @@ namespace Pong
 
         public override void Unload() 
         {
-            for (int i = 0; i < 4; ++i)
+            for (int i = 0; i < Game1.MAX_GAMERS; ++i)
             {
                 Player[i].Unload();
             }

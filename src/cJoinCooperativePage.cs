@@ -36,7 +36,7 @@ namespace Pong
 
         public override void Initalize()
         {
-            sPlayers = new string[4];
+            sPlayers = new string[Game1.MAX_GAMERS];
             sPlayers[0] = "Waiting for Player";
             sPlayers[1] =  "Waiting for Player";
             sPlayers[2] =  "Waiting for Player";
@@ -51,7 +51,7 @@ namespace Pong
 
             // Loop index is the controller index; keyboard F1 to F4 join and F5 to F8 leave for
             // controllers 0 to 3.
-            for (int KeyBoardPlayerCount = 0; KeyBoardPlayerCount < 4; KeyBoardPlayerCount++)
+            for (int KeyBoardPlayerCount = 0; KeyBoardPlayerCount < Game1.MAX_GAMERS; KeyBoardPlayerCount++)
             {
                 bool bJoinKey = false;
                 bool bLeaveKey = false;
@@ -108,7 +108,7 @@ namespace Pong
                         /*Counts the number of active players*/
                         int nPlayerCount = 0;
                         bool bAlreadyJoined = false;
-                        for (int i = 0; i < 4; i++)
+                        for (int i = 0; i < Game1.MAX_GAMERS; i++)
                         {
                             if (cPlayer.iControllerIndex[i] != -1)
                             {
@@ -125,7 +125,7 @@ namespace Pong
                         if (bAlreadyJoined && nPlayerCount >= 2)
                         {
                             cHSState HSState = (cHSState)Program.game.AppState.GetState(cAppState.APP_STATES.AS_HS);
-                            for (int i = 0; i < 4; i++)
+                            for (int i = 0; i < Game1.MAX_GAMERS; i++)
                             {
                                 HSState.ProfileLoadSaveGetDevice(i, false);
                             }
@@ -139,7 +139,7 @@ namespace Pong
                         {
                             // A new controller takes the lowest free slot; its label shows the
                             // controller number, not the slot number.
-                            for (int i = 0; i < 4; i++)
+                            for (int i = 0; i < Game1.MAX_GAMERS; i++)
                             {
                                 if (cPlayer.iControllerIndex[i] == -1)
                                 {
@@ -172,7 +172,7 @@ namespace Pong
                     {
 
                         int nIndex = -1;
-                        for (int i = 0; i < 4; i++)
+                        for (int i = 0; i < Game1.MAX_GAMERS; i++)
                         {
                             if (cPlayer.iControllerIndex[i] == KeyBoardPlayerCount)
                             {
@@ -186,7 +186,7 @@ namespace Pong
                         if (nIndex == -1)
                         {
                             Program.game.AppState.SwitchState(cAppState.APP_STATES.AS_MAINMENU);
-                            for (int i = 0; i < 4; i++)
+                            for (int i = 0; i < Game1.MAX_GAMERS; i++)
                                 cPlayer.iControllerIndex[i] = -1;
                             return;
                         }
@@ -223,7 +223,7 @@ namespace Pong
                                         sTitleText, vTitlePosition, Color.White);
             Vector2 vPos = Vector2.Zero;
            
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < Game1.MAX_GAMERS; i++)
             {
                 vPos.X = 640 - Program.game.Menu.Font0.MeasureString(sPlayers[i]).X / 2;
                 vPos.Y = 200 + (i * 100);

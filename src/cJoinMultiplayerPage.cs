@@ -17,7 +17,7 @@ namespace Pong
     public class cJoinMultiplayerPage : cMenuScreen
     {
         /* Private members */
-        private string[]            sPlayer = new string[4];
+        private string[]            sPlayer = new string[Game1.MAX_GAMERS];
 
         /* Methods */
         public cJoinMultiplayerPage()
@@ -31,7 +31,7 @@ namespace Pong
             sTitleText = "Sign In";
             // Centres the title on a 1280-wide screen; a 200-pixel-wide title gives X = 640 - 100
             // = 540.
-            vTitlePosition.X = 1280 / 2 - Program.game.Menu.Font0.MeasureString (sTitleText).X / 2;
+            vTitlePosition.X = Game1.SCREEN_WIDTH / 2 - Program.game.Menu.Font0.MeasureString (sTitleText).X / 2;
             vTitlePosition.Y = 72;
         }
 
@@ -39,7 +39,7 @@ namespace Pong
         {
             // Every slot starts empty each time the page opens, so a controller that joined on an
             // earlier visit has to join again.
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < Game1.MAX_GAMERS; i++)
             {
                 cPlayer.iControllerIndex[i] = -1;
                 sPlayer[i] = "Waiting for Player";
@@ -59,7 +59,7 @@ namespace Pong
         {
             // Controller i is pad i, and i also selects a keyboard scheme: 0 uses Enter, Escape
             // and Left/Right, 1 uses E, Q and A/D.
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < Game1.MAX_GAMERS; i++)
             {
                 bool bEPressed = false;
                 bool bQPressed = false;
@@ -85,7 +85,7 @@ namespace Pong
                 if ((Game1.PadInput[i].Buttons.A == ButtonState.Pressed && Game1.OldPadInput[i].Buttons.A != ButtonState.Pressed) || bEPressed)
                 {
                     bool bControllerUsed = false;
-                    for (int j = 0; j < 4; j++)
+                    for (int j = 0; j < Game1.MAX_GAMERS; j++)
                     {
                         if (cPlayer.iControllerIndex[j] == i)
                         {
@@ -103,7 +103,7 @@ namespace Pong
 
                     // A joining controller takes the lowest empty slot and starts on team 0. With
                     // all four slots full the press does nothing.
-                    for (int j = 0; j < 4; j++)
+                    for (int j = 0; j < Game1.MAX_GAMERS; j++)
                     {
                         if (cPlayer.iControllerIndex[j] == -1)
                         {
@@ -119,7 +119,7 @@ namespace Pong
                 else if ((Game1.PadInput[i].Buttons.B == ButtonState.Pressed && Game1.OldPadInput[i].Buttons.B != ButtonState.Pressed) || bQPressed)
                 {
                     int iControllerPos = -1;
-                    for (int j = 0; j < 4; j++)
+                    for (int j = 0; j < Game1.MAX_GAMERS; j++)
                     {
                         if (cPlayer.iControllerIndex[j] == i)
                         {
@@ -134,7 +134,7 @@ namespace Pong
                     if (iControllerPos == -1)
                     {
                         Program.game.Menu.SwitchScreen(2);
-                        for (int j = 0; j < 4; j++)
+                        for (int j = 0; j < Game1.MAX_GAMERS; j++)
                         {
                             cPlayer.iControllerIndex[j] = -1;
                         }
@@ -153,7 +153,7 @@ namespace Pong
                 }
                 else if ((Game1.PadInput[i].DPad.Left == ButtonState.Pressed && Game1.OldPadInput[i].DPad.Left != ButtonState.Pressed) || (Game1.PadInput[i].DPad.Right == ButtonState.Pressed && Game1.OldPadInput[i].DPad.Right != ButtonState.Pressed) || (Game1.PadInput[i].ThumbSticks.Left.X < 0.0f && Math.Abs(Game1.OldPadInput[i].ThumbSticks.Left.X) < 0.001f) || (Game1.PadInput[i].ThumbSticks.Left.X > 0.0f && Math.Abs(Game1.OldPadInput[i].ThumbSticks.Left.X) < 0.001f) || bQEPressed)
                 {
-                    for (int j = 0; j < 4; j++)
+                    for (int j = 0; j < Game1.MAX_GAMERS; j++)
                     {
                         if (cPlayer.iControllerIndex[j] == i)
                         {
@@ -174,7 +174,7 @@ namespace Pong
                 }
             }
             // The accept hint reads "Continue" once any slot is filled and "Join" otherwise.
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < Game1.MAX_GAMERS; i++)
             {
                 if (cPlayer.iControllerIndex[i] != -1)
                 {
@@ -188,10 +188,10 @@ namespace Pong
         public override void Draw(SpriteBatch _Drawer)
         {
             _Drawer.DrawString(Program.game.Menu.Font0, sTitleText, vTitlePosition, Color.White, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 0.0f);
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < Game1.MAX_GAMERS; i++)
             {
                 Vector2 vTempPos = Vector2.Zero;
-                vTempPos.X = 1280 / 2 - Program.game.Menu.Font0.MeasureString(sPlayer[i]).X / 2;
+                vTempPos.X = Game1.SCREEN_WIDTH / 2 - Program.game.Menu.Font0.MeasureString(sPlayer[i]).X / 2;
                 vTempPos.Y = 200 + 100 * i;
                 // The label text tells whether a slot is empty. A filled slot is coloured
                 // ColDefs[2 + team], so team 0 uses entry 2 and team 1 uses entry 3.
@@ -211,7 +211,7 @@ namespace Pong
             _Drawer.DrawString(Program.game.Menu.Font2, sButtonHelp2, vButtonHelp2Pos, Color.White, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 0.0f);
 
             // The team hint is drawn only once at least one player has joined.
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < Game1.MAX_GAMERS; i++)
             {
                 if (cPlayer.iControllerIndex[i] != -1)
                 {

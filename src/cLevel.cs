@@ -907,7 +907,7 @@ namespace Pong
         {
             cInGameState mInGameState = (cInGameState)Program.game.AppState.GetState(cAppState.APP_STATES.AS_INGAME);
 
-            for (int x = 0; x < 4; x++)
+            for (int x = 0; x < Game1.MAX_GAMERS; x++)
             {
                mInGameState.Player[x].iScore = 0;
                
@@ -944,7 +944,7 @@ namespace Pong
 
             // Player must hold at least four entries. All four slots are initialised whether or
             // not they are in play.
-            for (int x = 0; x < 4; x++)
+            for (int x = 0; x < Game1.MAX_GAMERS; x++)
             {
                 mInGameState.Player[x].Initalize(x);
             }

@@ -74,7 +74,7 @@ namespace Pong
             Items[AL] = cmiAL;
             
             sTitleText = "Multiplayer Options";
-            vTitlePosition.X = 1280 / 2 - Program.game.Menu.Font0.MeasureString(sTitleText).X / 2;
+            vTitlePosition.X = Game1.SCREEN_WIDTH / 2 - Program.game.Menu.Font0.MeasureString(sTitleText).X / 2;
             vTitlePosition.Y = 72;
         }
 
@@ -104,7 +104,7 @@ namespace Pong
         {
             // All four pads, plus keyboard schemes 0 (arrows) and 1 (WASD), can move the cursor.
             // Several controllers acting in the same frame each apply their own step.
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < Game1.MAX_GAMERS; i++)
             {
 
                 int iNext = iCurrentSelection;

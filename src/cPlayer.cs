@@ -69,7 +69,7 @@ namespace Pong
         private Texture2D pHealthBarFrameTexture;
 
         public static int[] iControllerIndex = { -1, -1, -1, -1 };
-        public static int[] iMultiPlayerTeam = new int[4];
+        public static int[] iMultiPlayerTeam = new int[Game1.MAX_GAMERS];
         public int iIndex;
 
         // Local data.
@@ -290,7 +290,7 @@ namespace Pong
                 // Soft push between overlapping players closer than 72 pixels. This player backs
                 // off by 10% of the gap and the other is nudged by 3%, so the push is uneven and
                 // the player updated first is moved more. Dead players are ignored.
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < Game1.MAX_GAMERS; i++)
                 {
                     if (i != iIndex)
                     {
@@ -1151,9 +1151,9 @@ namespace Pong
             GameState = (cInGameState)Program.game.AppState.GetState(cAppState.APP_STATES.AS_INGAME);
 
             int iCount = 0;
-            int[] iLiveIndices = new int[4];
+            int[] iLiveIndices = new int[Game1.MAX_GAMERS];
 
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < Game1.MAX_GAMERS; i++)
             {
                 if (GameState.Player[i].bDead == false && iControllerIndex[i] != -1)
                 {
@@ -1177,7 +1177,7 @@ namespace Pong
             cInGameState GameState;
             GameState = (cInGameState)Program.game.AppState.GetState(cAppState.APP_STATES.AS_INGAME);
 
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < Game1.MAX_GAMERS; i++)
             {
                 // This checks only bDead and not iControllerIndex, so an unused slot that was
                 // never killed can be returned. With no match it falls back to 0.

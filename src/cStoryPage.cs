@@ -139,7 +139,7 @@ namespace Pong
 
             // Every pad is polled and each one holding a direction moves the text, so two pads
             // pushing down scroll twice as fast.
-            for (Int32 i = 0; i < 4; ++i)
+            for (Int32 i = 0; i < Game1.MAX_GAMERS; ++i)
             {
                 if (Game1.PadInput[i].DPad.Down ==  ButtonState.Pressed
                 || Game1.PadInput[i].ThumbSticks.Left.Y < -0.2f )

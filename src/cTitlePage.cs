@@ -79,7 +79,7 @@ namespace Pong
                 Items[0].Text = "Trial Mode";
                 Items[1].Text = "Trial Cooperative";
                 sButtonHelp3 = "Buy";
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < Game1.MAX_GAMERS; i++)
                     if (Game1.PadInput[i].Buttons.Y == ButtonState.Pressed)
                         if (Game1.OldPadInput[i].Buttons.Y != ButtonState.Pressed)
                         {

@@ -93,7 +93,7 @@ namespace Pong
             if (--iTimer < 0)
             {
                 // Get input
-                for (int i = 0; i < 4; ++i)
+                for (int i = 0; i < Game1.MAX_GAMERS; ++i)
                 {
 
                     if (Game1.KeyInput.IsKeyDown (Keys.Space) && !Game1.OldKeyInput.IsKeyDown (Keys.Space))
@@ -123,7 +123,7 @@ namespace Pong
                 {
                     ButtonHelp.sButtonHelp3 = "Buy";
                     ButtonHelp.sButtonHelp4 = "";
-                    for (int i = 0; i < 4; i++)
+                    for (int i = 0; i < Game1.MAX_GAMERS; i++)
                         if (Game1.PadInput [i].Buttons.Y == ButtonState.Pressed)
                             if (Game1.OldPadInput [i].Buttons.Y != ButtonState.Pressed)
                             {
@@ -147,7 +147,7 @@ namespace Pong
                     cHSState HSState = (cHSState)Program.game.AppState.GetState (cAppState.APP_STATES.AS_HS);
 
                     // And put them in the high score table
-                    for (int i = 0; i < 4; ++i)
+                    for (int i = 0; i < Game1.MAX_GAMERS; ++i)
                     {
                         // add name to top high table
                         HSState.PutMeInHighScoreTable (InGameState.Player [i].iScore, cLevel.iLevel+1, InGameState.Player [i].sGamertag);
