@@ -143,13 +143,10 @@ namespace Pong
         //-------------------------------------------------
         protected override void LoadContent()
         {
-            cHSState HSState;
-
             spriteBatch = new SpriteBatch(GraphicsDevice);
 
             Load();
 
-            HSState = (cHSState)Program.game.AppState.GetState(cAppState.APP_STATES.AS_HS);
             // A static flag asks the high score state to load saved data in its save loop.
             cHSState.GameLoadRequested = true;
         }

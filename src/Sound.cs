@@ -146,8 +146,8 @@ namespace Pong
         public static void SetVolumes(int _svol, int _mvol)
         {
                // Divides by 50, so 50 gives 1.0, 100 gives 2.0 (+6 dB), and 0 mutes.
-               musicCategory.SetVolume((float)(_mvol / 50.0f));
-               sfxCategory.SetVolume((float)(_svol / 50.0f));
+               musicCategory.SetVolume(_mvol / 50.0f);
+               sfxCategory.SetVolume(_svol / 50.0f);
         }
 
         public static void Shutdown()

@@ -1404,7 +1404,7 @@ namespace Pong
 
             Vector2 tpos = Vector2.Zero;
             tpos.X = (float)Program.game.Rand.NextDouble() * 640 + pInGameState.fScrollPos;
-            tpos.Y = (float)pInGameState.Player[cPlayer.FindFirstTargetPlayer()].vPosition.Y;
+            tpos.Y = pInGameState.Player[cPlayer.FindFirstTargetPlayer()].vPosition.Y;
 
             // The asymmetric pulls of 0.24 and 0.11 bias the drift toward the right. The target X
             // is re-rolled each frame within a 640-pixel window from the scroll position.
@@ -1457,7 +1457,7 @@ namespace Pong
 
             if (iMoveTarget == 0)
             {
-                npos.Y = 130 + 10; ;
+                npos.Y = 130 + 10;
             }
             else
             {
@@ -1496,8 +1496,6 @@ namespace Pong
 			
             Vector2 vDelta = _target - vPosition;
 
-            float temp = Math.Abs(vDelta.Length());
-            
             float fAngle = (float)Math.Atan2(vDelta.X, vDelta.Y);
             if(fAngle < 0)
             {
@@ -1532,8 +1530,6 @@ namespace Pong
             int iCurFrameFacingOffset = 0;
 
             Vector2 vDelta = _target - vPosition;
-
-            float temp = Math.Abs(vDelta.Length());
 
             // Atan2 takes (X, Y) in that order, so 0 degrees points along +Y, which is down the
             // screen, and the angle grows toward +X.

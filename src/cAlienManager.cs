@@ -307,9 +307,9 @@ namespace Pong
                 // still short of that type's end distance. The threshold then moves on by the
                 // reset amount, so a reset of zero or less would keep the condition true on every
                 // frame.
-                if (iSpawn_Timers[(int)i] < (int)IGS.fScrollPos && iEndit_Timers[(int)i] > (int)IGS.fScrollPos)
+                if (iSpawn_Timers[i] < (int)IGS.fScrollPos && iEndit_Timers[i] > (int)IGS.fScrollPos)
                 {
-                    iSpawn_Timers[(int)i] += iSpawn_Reset_Timers[(int)i];
+                    iSpawn_Timers[i] += iSpawn_Reset_Timers[i];
                     switch (i)
                     {
 

@@ -117,7 +117,7 @@ namespace Pong
             // so awards earned since the last visit are counted.
             for (int i = 0; i < 32; i++)
             {
-                 if ((iAwardFlags & ((int)(1 << i))) != 0)
+                 if ((iAwardFlags & (1 << i)) != 0)
                     {
                         iScore+=10;
                     }                 
@@ -327,7 +327,7 @@ namespace Pong
             Vector2 vPos = Vector2.Zero;
             base.Draw(_Drawer);
 
-            Vector4 col = Game1.ColDefs[(int)(0)].ToVector4();
+            Vector4 col = Game1.ColDefs[0].ToVector4();
             Color cCol2 = new Color(col);
             Color cCol = new Color(col);
             // Unearned awards are drawn in colour 6 at half alpha.
@@ -371,7 +371,7 @@ namespace Pong
                         // in the sheet.
                         Vector2 AnimPos = cPlayer.FindAnimFrameOffsets((int)(CurAnimFrames[i + (l * 8)]), 80, 80);
                         rPos = new Rectangle((int)AnimPos.X, (int)AnimPos.Y, 80, 80);
-                        if ((iAwardFlags & ((int)(1 << (i + (l * 8))))) != 0)
+                        if ((iAwardFlags & (1 << (i + (l * 8)))) != 0)
                         {
                             _Drawer.Draw(pAwards[i + (l * 8)], vPos, rPos, cCol2);
                         }
@@ -398,7 +398,7 @@ namespace Pong
 
         public void DrawAwardName(SpriteBatch _Drawer, int _ind, int _col)
         {
-            Vector4 col = Game1.ColDefs[(int)(_col)].ToVector4();
+            Vector4 col = Game1.ColDefs[_col].ToVector4();
             Color cCol = new Color(col);
            sMsg2 = sAwardNames[_ind];
             Vector2 vPos = Vector2.Zero;

@@ -75,8 +75,7 @@ namespace Pong
 
             // The start level persists between visits because Initalize does not reset it.
             iStartLevel = 0;
-            cButtonHelpPage bh = new cButtonHelpPage();
-            ButtonHelp = bh;
+            ButtonHelp = new cButtonHelpPage();
         }
 
         public override void Initalize()

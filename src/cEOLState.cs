@@ -51,8 +51,7 @@ namespace Pong
 			s = "comics/border";
 			Border = Program.game.Content.Load<Texture2D>(s);
 
-			cButtonHelpPage ButtonP = new cButtonHelpPage();
-			ButtonHelp = ButtonP;
+			ButtonHelp = new cButtonHelpPage();
 		}
 
 		public override void Initalize()
@@ -179,7 +178,7 @@ namespace Pong
 					{
 						// Takes one unscaled share per tick, so the scaled total drains in about
 						// iLevel+1 steps, e.g. 240 in three steps of 80.
-						int iSub = (int)(iScoreBonusTotal/(cLevel.iLevel+1));
+						int iSub = iScoreBonusTotal/(cLevel.iLevel+1);
 
 						if (iSub == 0)
 							iSub = 1;

@@ -124,8 +124,8 @@ namespace Pong
 
                 // The frame advances whenever the incremented time crosses a multiple of
                 // iAnimSpeed; for example with iAnimSpeed 4 it steps on ticks 4, 8, 12.
-                if ((Int32)(iCurTime / cEffectManager.Effects[iEffectID].iAnimSpeed)
-                    != (Int32)(++iCurTime / cEffectManager.Effects[iEffectID].iAnimSpeed))
+                if ((iCurTime / cEffectManager.Effects[iEffectID].iAnimSpeed)
+                    != (++iCurTime / cEffectManager.Effects[iEffectID].iAnimSpeed))
                 {
 
                     iCurFrame++;
@@ -249,8 +249,8 @@ namespace Pong
             Rectangle rectDest = new Rectangle((Int32)(vPosition.X - ingame.fScrollPos),
                                       (Int32)(vPosition.Y),
 
-                                       (Int32)iDrawWidth,
-            (Int32)iDrawHeight);
+                                       iDrawWidth,
+            iDrawHeight);
 
             Vector4 vCol = Game1.ColDefs[iColor].ToVector4();
             vCol.W = Program.game.fAlpha[Game1.STAGE_3_ALPHA];

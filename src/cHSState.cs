@@ -80,13 +80,11 @@ namespace Pong
         //Here's our constructor:
         public cHSState()
         {
-            String Path = "backgrounds/bg3";
-            Background = Program.game.Content.Load<Texture2D>(Path);
+            Background = Program.game.Content.Load<Texture2D>("backgrounds/bg3");
             CleanSetupOfHSTable();
 
             ///All about the ButtonHelp
-            cButtonHelpPage cButtonHelper = new cButtonHelpPage();
-            ButtonHelp = cButtonHelper;
+            ButtonHelp = new cButtonHelpPage();
         }
 
         /// <summary>
@@ -443,8 +441,7 @@ namespace Pong
 
                 HighScoreTable[0].iBestLevel = cLevel.iMaxStartLevel;
 
-                int temp = ((Program.game.bRumble == true) ? 1 : 0);
-                HighScoreTable[1].iSaveID = temp;
+                HighScoreTable[1].iSaveID = Program.game.bRumble ? 1 : 0;
 
                 HighScoreTable[2].iSaveID = Program.game.iDifficulty;
 

@@ -118,7 +118,7 @@ namespace Pong
 
                 // fScrollSpeed is zeroed each frame and only grows through code run during this
                 // frame, so the previous value is kept for anything that needs last frame's speed.
-                fLastScrollSpeed = (Single)fScrollSpeed;
+                fLastScrollSpeed = fScrollSpeed;
                 fScrollSpeed = 0;
 
                 for (Int32 j = 0; j < NUM_LOGICALS_PER_FRAME; j++)
@@ -126,7 +126,7 @@ namespace Pong
 
                     // Each logical step gets an equal share of the frame time; with
                     // NUM_LOGICALS_PER_FRAME at 1 the players get the whole delta.
-                    Single fTimeDelta = _fTimeDelta / (Single)NUM_LOGICALS_PER_FRAME;
+                    Single fTimeDelta = _fTimeDelta / NUM_LOGICALS_PER_FRAME;
 
                     for (Int32 i = 0; i < Game1.MAX_GAMERS; ++i)
                     {
@@ -142,7 +142,7 @@ namespace Pong
                 // Scroll distance turns into score at 50 units per point, paid out in chunks of 10
                 // points; for example a speed of 5 adds 0.1 per frame, so 100 frames of that speed
                 // award 10 points to every player.
-                fAccumulatedScrollScore += (Single)fScrollSpeed / 50;
+                fAccumulatedScrollScore += fScrollSpeed / 50;
                 if (fAccumulatedScrollScore >= 10)
                 {
                     // Subtracting rather than zeroing keeps any overshoot for the next chunk.
@@ -171,8 +171,8 @@ namespace Pong
 
 
                 // The overlay moves at twice the background speed, giving a parallax foreground.
-                fScrollPos = (float)((fScrollPos + fScrollSpeed));
-                fScrollPosOverlay = (float)((fScrollPosOverlay + fScrollSpeed * 2));
+                fScrollPos = fScrollPos + fScrollSpeed;
+                fScrollPosOverlay = fScrollPosOverlay + fScrollSpeed * 2;
 
                 }
 
@@ -186,14 +186,12 @@ namespace Pong
         
         public override void Draw(SpriteBatch _Drawer) 
         {
-            cInGameState stplay = (cInGameState)Program.game.AppState.GetState(cAppState.APP_STATES.AS_INGAME);
-
             base.Draw(_Drawer);
 
             Vector4 vCol = Game1.ColDefs[0].ToVector4();
             vCol.W = Program.game.fAlpha[Game1.STAGE_1_ALPHA];
 
-            Color col = new Color(vCol * 1.0f);
+            Color col = new Color(vCol);
 
             Vector2 vPos = Vector2.Zero;
 

@@ -236,7 +236,7 @@ namespace Pong
                 }
                 else
                 {
-                    Vector4 col = Game1.ColDefs[(int)(i)].ToVector4();
+                    Vector4 col = Game1.ColDefs[i].ToVector4();
                     Color cCol = new Color(col);
 
                     Program.game.textPlusShadowDraw(_Drawer, Program.game.Menu.Font0,

@@ -973,7 +973,7 @@ namespace Pong
             // Level length grows by 0.4 per level index on a base of 10.25, then is multiplied by
             // 1280. Index 0 gives 10.25 * 1280 = 13120, index 12 gives 15.05 * 1280 = 19264, and
             // index 59 gives about 43328.
-            float fsLevelLength = ((float)iLevel * LEVEL_LENGTH_MODIFIER) + SPAWNDISTANCE_KEY;
+            float fsLevelLength = (iLevel * LEVEL_LENGTH_MODIFIER) + SPAWNDISTANCE_KEY;
             fLevelLength = fsLevelLength * 1280.0f;
 
             // Row position n feeds alien-manager slot 19 + n, so only positions 0 to 11 of each

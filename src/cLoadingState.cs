@@ -13,10 +13,9 @@ namespace Pong
 
         public cLoadingState()
         {
-            string check = "backgrounds/backg_splash";
             // The texture is loaded in the constructor, not in Initalize, so Unload disposes the
             // same instance.
-            this.TitleTexture = Program.game.Content.Load<Texture2D>(check);
+            this.TitleTexture = Program.game.Content.Load<Texture2D>("backgrounds/backg_splash");
 
         }
 

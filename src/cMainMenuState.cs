@@ -16,8 +16,6 @@ namespace Pong
             Program.game.Menu.Initalize();
             Program.game.InitGlobals();
 
-            cInGameState state = (cInGameState)Program.game.AppState.GetState(cAppState.APP_STATES.AS_INGAME);
-
             Sound.PlayMusic(Sounds.MUSIC_TITLE);
         }
 

@@ -22,8 +22,7 @@ namespace Pong
         public cPausedState()
         {
             PopUps = new cMenuScreen[] { new cPausePage(), new cPopUpPage() };
-            String Path = "backgrounds/backg_pause";
-            pBackground = Program.game.Content.Load<Texture2D>(Path);
+            pBackground = Program.game.Content.Load<Texture2D>("backgrounds/backg_pause");
 
         }
 

@@ -605,7 +605,7 @@ namespace Pong
             Color darkcol = new Color(vColor);
 
             vColor = Game1.ColDefs[0].ToVector4();
-            vColor.W = Program.game.fAlpha[Game1.STAGE_3_ALPHA] * 1.0f;
+            vColor.W = Program.game.fAlpha[Game1.STAGE_3_ALPHA];
             Color shadcol = new Color(vColor);
 
 
@@ -735,7 +735,7 @@ namespace Pong
                     vpDrawStart.X = vPosition.X;
                     vpDrawStart.Y = vPosition.Y - 10;
 
-                    iHBW = (int)((float)SPECIAL_WIDTH * ((float)iSpecialCount[i] / 100f));
+                    iHBW = (int)(SPECIAL_WIDTH * (iSpecialCount[i] / 100f));
                     Rectangle pHBRD;
                     pHBRD = new Rectangle((int)(vpDrawStart.X - iHBW / 2), (int)vpDrawStart.Y - iHBW / 2, iHBW, iHBW);
 
@@ -805,7 +805,6 @@ namespace Pong
                 { bJumpPressed = true; }
             }
 
-            GamePadDPad DPad = Game1.PadInput[_iContIndex].DPad;
             {
                 if (Game1.PadInput[_iContIndex].DPad.Down == ButtonState.Pressed)
                 {
@@ -847,7 +846,6 @@ namespace Pong
                 vDir.X = 1;
             }
 
-            GamePadThumbSticks ThumbSticks = Game1.PadInput[_iContIndex].ThumbSticks;
             {
                 if (Math.Abs(Game1.PadInput[_iContIndex].ThumbSticks.Left.Y) > 0.0f)
                 {
@@ -864,7 +862,6 @@ namespace Pong
 
 
             // Check whether the X button on the gamepad was newly pressed.
-            GamePadButtons Buttons = Game1.PadInput[_iContIndex].Buttons;
             {
                 if (Game1.PadInput[_iContIndex].Buttons.X == ButtonState.Pressed)
                 {

@@ -133,7 +133,7 @@ namespace Pong
 			else
 			{
 				// While at rest, the logo is pinned back to X 650 each frame.
-				xpos = (int)(650);
+				xpos = 650;
 				alpha += 0.01f;
 				if(alpha > 1)
 					alpha = 1;
@@ -152,12 +152,12 @@ namespace Pong
 
 			// Source is the full 674x117 logo image. Only the width is scaled; the height stays
 			// 117.
-			Rectangle playerRec = new Rectangle(0, 0, (int)(674), (int)(117));
+			Rectangle playerRec = new Rectangle(0, 0, 674, 117);
 			int sw = (int)(674*fScale);
-			int sh = (int)(117);
+			int sh = 117;
 			// Simplifies to X = xpos - sw/2, which centres the logo on xpos. Y is 70 + 90 - 58, a
 			// fixed 102.
-			Rectangle recRealPosition = new Rectangle((int)xpos-674 + (int) (674-sw/2), 70 + (int) (90-sh/2) , sw,sh);
+			Rectangle recRealPosition = new Rectangle(xpos-674 + (674-sw/2), 70 + (90-sh/2) , sw,sh);
             _Drawer.Draw(pLogoTexture, recRealPosition, playerRec,TempColor2);
 			
 			

@@ -51,8 +51,7 @@ namespace Pong
             sImageName = "backgrounds/backg_comic";
             pBackground = Program.game.Content.Load<Texture2D> (sImageName);
 
-            cButtonHelpPage tempButtonHelp = new cButtonHelpPage ();
-            ButtonHelp = tempButtonHelp;
+            ButtonHelp = new cButtonHelpPage ();
             return;
         }
 

@@ -22,14 +22,9 @@ namespace Pong
         //---------------------------------------------
         public cXMarkState()
         {
-            string String;
-            cButtonHelpPage ScreenTemp;
+            pBackground = Program.game.Content.Load<Texture2D>("backgrounds/xmarketing");
 
-            String = "backgrounds/xmarketing";
-            pBackground = Program.game.Content.Load<Texture2D>(String);
-
-            ScreenTemp = new cButtonHelpPage();
-            ButtonHelp = ScreenTemp;
+            ButtonHelp = new cButtonHelpPage();
         }
         //---------------------------------------------
         public override void Initalize()
