@@ -894,28 +894,28 @@ namespace Pong
             iCurFrameTmp += iCurFrameFacingOffset;
 
             //texture clip
-            int textrue_clip1 = (iCurFrameTmp + 1) * cAlienManager.Aliens[iAlienID].iWidth;
-			int textrue_clip0 = 0;
+            int iClipX = (iCurFrameTmp + 1) * cAlienManager.Aliens[iAlienID].iWidth;
+			int iClipY = 0;
 
-			int temp_height = 0;
+			int iRow = 0;
 			// The sprite sheet wraps at 2048 pixels, so a row holds 2048 / iWidth frames. With a
 			// width of 96 that is 21 frames per row, and frame 25 becomes column 4 of row 1.
-			int temp_width = 2048 / cAlienManager.Aliens[iAlienID].iWidth;
+			int iFramesPerRow = 2048 / cAlienManager.Aliens[iAlienID].iWidth;
 			
 			// Each pass steps back one row of frames and moves down one row until the frame's
 			// right edge fits within 2048. Frame 25 at width 96 ends at 2496, so it drops to 4 and
 			// ends at 480.
-			while(textrue_clip1 > 2048)
+			while(iClipX > 2048)
 			{
-				iCurFrameTmp -= temp_width;
+				iCurFrameTmp -= iFramesPerRow;
 
-				temp_height++;				
-				textrue_clip1 = (iCurFrameTmp + 1) * cAlienManager.Aliens[iAlienID].iWidth;
+				iRow++;				
+				iClipX = (iCurFrameTmp + 1) * cAlienManager.Aliens[iAlienID].iWidth;
 			}
 			                  
 			//recalc
-			textrue_clip1 = (iCurFrameTmp) * cAlienManager.Aliens[iAlienID].iWidth;
-			textrue_clip0 = temp_height * cAlienManager.Aliens[iAlienID].iHeight;
+			iClipX = (iCurFrameTmp) * cAlienManager.Aliens[iAlienID].iWidth;
+			iClipY = iRow * cAlienManager.Aliens[iAlienID].iHeight;
 
             //color
             Vector4 __colour = Game1.ColDefs[0].ToVector4();
@@ -943,7 +943,7 @@ namespace Pong
             pos.X = (int)vPosition.X - (int)pInGameState.fScrollPos;
             pos.Y = (int)vPosition.Y;
 
-            Rectangle src = new Rectangle(textrue_clip1, textrue_clip0, cAlienManager.Aliens[iAlienID].iWidth, cAlienManager.Aliens[iAlienID].iHeight);
+            Rectangle src = new Rectangle(iClipX, iClipY, cAlienManager.Aliens[iAlienID].iWidth, cAlienManager.Aliens[iAlienID].iHeight);
 
             // The sprite is centred when its draw size differs from the base frame size. A
             // 600-wide draw of a 300 frame shifts 150 pixels left.

@@ -444,10 +444,10 @@ namespace Pong
             
             Vector2 v2Pos= new Vector2(100.0f,64.0f);
             Vector2 v2PicPos;
-            string textil =" ";
+            string sScoreText =" ";
             Rectangle rect;
             Vector4 col = Game1.ColDefs[0].ToVector4();
-            Color vOrange = new Color(col);
+            Color cCol = new Color(col);
             // Alpha falls by 2/70 per frame of the exit animation and hits 0 at iGoingToEOLState
             // 35, so the picture is gone halfway through the grow time. For example, at 10 frames
             // alpha is (70 - 20) / 70 ≈ 0.71.
@@ -456,13 +456,13 @@ namespace Pong
 
             // draw background
             v2PicPos = Vector2.Zero;
-            _Drawer.Draw(Background, v2PicPos, vOrange);
+            _Drawer.Draw(Background, v2PicPos, cCol);
 
             // scaled border for mode selection
             v2PicPos.X = (Game1.SCREEN_WIDTH - fBorderXSize) / 2;
             v2PicPos.Y = (Game1.SCREEN_HEIGHT - fBorderYSize) / 2;
             rect = new Rectangle((int)v2PicPos.X, (int)v2PicPos.Y, (int)fBorderXSize, (int)fBorderYSize);
-            _Drawer.Draw(Border, rect, vOrange);
+            _Drawer.Draw(Border, rect, cCol);
 
             // draw text lines
             v2Pos.X = 100.0f;
@@ -470,11 +470,11 @@ namespace Pong
 
             // Each text line is centred on x = 640 by subtracting half its measured width.
             v2Pos.X = 640 - Program.game.Menu.Font0.MeasureString(sMsg1).X / 2;
-            Program.game.textPlusShadowDraw(_Drawer, Program.game.Menu.Font0, sMsg1, v2Pos, vOrange, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 0.0f);
+            Program.game.textPlusShadowDraw(_Drawer, Program.game.Menu.Font0, sMsg1, v2Pos, cCol, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 0.0f);
 
             v2Pos.Y += 40;
             v2Pos.X = 640 - Program.game.Menu.Font1.MeasureString(sMsg2).X / 2;
-            Program.game.textPlusShadowDraw(_Drawer, Program.game.Menu.Font1, sMsg2, v2Pos, vOrange, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 0.0f);
+            Program.game.textPlusShadowDraw(_Drawer, Program.game.Menu.Font1, sMsg2, v2Pos, cCol, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 0.0f);
 
             // draw associated drawing
             v2PicPos.X = 340;
@@ -493,10 +493,10 @@ namespace Pong
                     if (cPlayer.iControllerIndex[i] != -1)
                     {
                         col = Game1.ColDefs[i].ToVector4();
-                        vOrange = new Color(col);
-                        textil = InGameState.Player[i].sGamertag + " Score: " + InGameState.Player[i].iScore;
-                        v2Pos.X = 640 - Program.game.Menu.Font0.MeasureString(textil).X / 2;
-                        Program.game.textPlusShadowDraw(_Drawer, Program.game.Menu.Font0, textil, v2Pos, vOrange, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 0.0f);
+                        cCol = new Color(col);
+                        sScoreText = InGameState.Player[i].sGamertag + " Score: " + InGameState.Player[i].iScore;
+                        v2Pos.X = 640 - Program.game.Menu.Font0.MeasureString(sScoreText).X / 2;
+                        Program.game.textPlusShadowDraw(_Drawer, Program.game.Menu.Font0, sScoreText, v2Pos, cCol, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 0.0f);
                         v2Pos.Y += 44;
                     }
                 }

@@ -96,7 +96,7 @@ namespace Pong
 
 		public override void Update(float _fTimeDelta)
 		{
-			Boolean bMoveToNext = false;
+			bool bMoveToNext = false;
 
 			ButtonHelp.Update(_fTimeDelta);
 
@@ -289,10 +289,10 @@ namespace Pong
 
 			//draw BG
 			Vector4 Col = Game1.ColDefs[0].ToVector4();
-			Color Coler = new Color(Col);
+			Color cCol = new Color(Col);
 			Vector2 v2WindowSpot = Vector2.Zero;
 
-			_Drawer.Draw(Background[0], v2WindowSpot, Coler);
+			_Drawer.Draw(Background[0], v2WindowSpot, cCol);
 
 			v2WindowSpot.X = 270;
 			v2WindowSpot.Y = 140;
@@ -300,21 +300,21 @@ namespace Pong
 			Rectangle WindowRect = new Rectangle((int)v2WindowSpot.X, (int)v2WindowSpot.Y, cComicState.MAX_BORDER_X_SIZE, cComicState.MAX_BORDER_Y_SIZE);
 
 
-			_Drawer.Draw(Border, WindowRect, Coler);
+			_Drawer.Draw(Border, WindowRect, cCol);
 
 			Col = Game1.ColDefs[10].ToVector4();
 
-			Color White = new Color(Col);
+			Color cTextCol = new Color(Col);
 
 			Col = Game1.ColDefs[5].ToVector4();
 
-			Color Red = new Color(Col);
+			Color cPulseCol = new Color(Col);
 
 			v2Spot.X = 100; v2Spot.Y = 64; sMsg = sMsg1;
 			v2Spot.X = 640 - Program.game.Menu.Font0.MeasureString(sMsg).X / 2;
 			Program.game.textPlusShadowDraw(
 					_Drawer, Program.game.Menu.Font0, sMsg,
-					v2Spot, White, 0, Vector2.Zero, 1.0f,
+					v2Spot, cTextCol, 0, Vector2.Zero, 1.0f,
 					SpriteEffects.None, 0);				
 
 			v2Spot.Y += 40;  sMsg = sMsg2;
@@ -322,7 +322,7 @@ namespace Pong
 
 			Program.game.textPlusShadowDraw(
 					_Drawer, Program.game.Menu.Font1, sMsg,
-					 v2Spot, White, 0, Vector2.Zero, 1.0f,
+					 v2Spot, cTextCol, 0, Vector2.Zero, 1.0f,
 					SpriteEffects.None, 0);				
 			v2Spot.X = 440; v2Spot.Y = 200;
 	
@@ -330,7 +330,7 @@ namespace Pong
 			
 			Program.game.textPlusShadowDraw(
 					_Drawer, Program.game.Menu.Font1, sMsg,
-					 v2Spot, White, 0, Vector2.Zero, 1.0f,
+					 v2Spot, cTextCol, 0, Vector2.Zero, 1.0f,
 					SpriteEffects.None, 0);				
 
 			v2Spot.Y += 30;
@@ -339,7 +339,7 @@ namespace Pong
 
 			Program.game.textPlusShadowDraw(
 					_Drawer, Program.game.Menu.Font1, sMsg,
-					 v2Spot, White, 0, Vector2.Zero, 1.0f,
+					 v2Spot, cTextCol, 0, Vector2.Zero, 1.0f,
 					SpriteEffects.None, 0);				
 
 			if (iStage >= 4)
@@ -347,13 +347,13 @@ namespace Pong
 				v2Spot.Y += 40;	sMsg =
 					"Players Awarded:  +50% Oxygen and +25% Ammo";
 				v2Spot.X = 640 - Program.game.Menu.Font1.MeasureString(sMsg).X / 2;
-				// The award line turns red and pulses one frame in eight, as iTimer keeps falling
+				// The award line turns blue and pulses one frame in eight, as iTimer keeps falling
 				// after the bonuses.
 				if ((iTimer & 7) != 0)
 				{
 					Program.game.textPlusShadowDraw(
 					_Drawer, Program.game.Menu.Font1, sMsg,
-					 v2Spot, White, 0, Vector2.Zero, 1.0f,
+					 v2Spot, cTextCol, 0, Vector2.Zero, 1.0f,
 					SpriteEffects.None, 0);				
 
 				}
@@ -361,7 +361,7 @@ namespace Pong
 				{
 					Program.game.textPlusShadowDraw(
 					_Drawer, Program.game.Menu.Font1, sMsg,
-					 v2Spot, Red, 0, Vector2.Zero, 1.0f,
+					 v2Spot, cPulseCol, 0, Vector2.Zero, 1.0f,
 					SpriteEffects.None, 0);				
 				
 					Sound.PlayCue(Sounds.MENU_BONUSPULSE);
@@ -380,12 +380,12 @@ namespace Pong
 
 					Col = Game1.ColDefs[i].ToVector4();
 
-					Coler = new Color(Col);
+					cCol = new Color(Col);
 					sMsg = InGameState.Player[i].sGamertag + " Score: " + InGameState.Player[i].iScore;
 					v2Spot.X = 640 - Program.game.Menu.Font0.MeasureString(sMsg).X / 2;
 					Program.game.textPlusShadowDraw(
 					_Drawer, Program.game.Menu.Font0, sMsg,
-					 v2Spot, Coler, 0, Vector2.Zero, 1.0f,
+					 v2Spot, cCol, 0, Vector2.Zero, 1.0f,
 					SpriteEffects.None, 0);				
 
 					v2Spot.Y += 44;

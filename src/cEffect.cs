@@ -15,33 +15,33 @@ namespace Pong
     public class cEffect
     {
 
-        Int32 iIndex;
+        int iIndex;
 
-        Int32 iColor;
+        int iColor;
 
         public Vector2 vPosition;
 
         public Vector2 vVelocity;
 
 
-        Int32 iCurTime;
-        Int32 iCurFrame;
+        int iCurTime;
+        int iCurFrame;
 
-        Int32 iEffectID;
+        int iEffectID;
 
-        Int32 iFadeTimer;
+        int iFadeTimer;
 
-        public Boolean bActive;
-
-
-        public Int32 iDepth;
-        public Int32 iDrawWidth;
-        public Int32 iDrawHeight;
-        public Single fBaseAlpha;
-        public Single fExpand;
+        public bool bActive;
 
 
-        public cEffect(Int32 _index)
+        public int iDepth;
+        public int iDrawWidth;
+        public int iDrawHeight;
+        public float fBaseAlpha;
+        public float fExpand;
+
+
+        public cEffect(int _index)
 
         {
             iIndex = _index;
@@ -56,7 +56,7 @@ namespace Pong
         }
 
 
-        public void Init(Vector2 _pos, Int32 _which, Int32 _color)
+        public void Init(Vector2 _pos, int _which, int _color)
         {
 
             vPosition = _pos;
@@ -97,8 +97,8 @@ namespace Pong
                 case cEffectManager.EFFECTS_SPARKS:
 
                     // Sparks get a random size from 32 to just under 64 on each axis.
-                    iDrawHeight = (Int32)((Single)Program.game.Rand.NextDouble() * 32 + 32);
-                    iDrawWidth = (Int32)((Single)Program.game.Rand.NextDouble() * 32 + 32);
+                    iDrawHeight = (int)((float)Program.game.Rand.NextDouble() * 32 + 32);
+                    iDrawWidth = (int)((float)Program.game.Rand.NextDouble() * 32 + 32);
 
                     break;
                 case cEffectManager.EFFECTS_JERREXPLOSION:
@@ -170,8 +170,8 @@ namespace Pong
 
                 // Drawn size grows from the frame size; for example fExpand 0.5 on a 64-wide frame
                 // draws 96 wide.
-                iDrawWidth = (Int32)(cEffectManager.Effects[iEffectID].iWidth*(1.0f + fExpand));
-                iDrawHeight = (Int32)(cEffectManager.Effects[iEffectID].iHeight*(1.0f + fExpand));
+                iDrawWidth = (int)(cEffectManager.Effects[iEffectID].iWidth*(1.0f + fExpand));
+                iDrawHeight = (int)(cEffectManager.Effects[iEffectID].iHeight*(1.0f + fExpand));
 
             }
 
@@ -211,7 +211,7 @@ namespace Pong
         }
 
 
-        public void Draw(SpriteBatch _Drawer, Int32 _depth)
+        public void Draw(SpriteBatch _Drawer, int _depth)
         {
 
             cInGameState ingame = (cInGameState)Program.game.AppState.GetState(cAppState.APP_STATES.AS_INGAME);
@@ -239,15 +239,15 @@ namespace Pong
                                                                   cEffectManager.Effects[iEffectID].iWidth,
                                                                   cEffectManager.Effects[iEffectID].iHeight);
 
-            Rectangle rectSrc = new Rectangle((Int32)vFrameOffset.X,
-                                              (Int32)vFrameOffset.Y,
+            Rectangle rectSrc = new Rectangle((int)vFrameOffset.X,
+                                              (int)vFrameOffset.Y,
                                               cEffectManager.Effects[iEffectID].iWidth,
             cEffectManager.Effects[iEffectID].iHeight);
 
             // Positions are in world space; subtracting the scroll converts X to screen space
             // while Y is used unchanged.
-            Rectangle rectDest = new Rectangle((Int32)(vPosition.X - ingame.fScrollPos),
-                                      (Int32)(vPosition.Y),
+            Rectangle rectDest = new Rectangle((int)(vPosition.X - ingame.fScrollPos),
+                                      (int)(vPosition.Y),
 
                                        iDrawWidth,
             iDrawHeight);
@@ -265,19 +265,19 @@ namespace Pong
 
             if (cEffectManager.Effects[iEffectID].bFade)
             {
-                Single alp = 1;
+                float alp = 1;
 
                 if (cEffectManager.Effects[iEffectID].iFadeTimer > 0)
                 {
                     // Remaining fraction of fade time; for example fade time 20 at tick 5 gives
                     // 0.75.
-                    alp = 255 * (((Single)cEffectManager.Effects[iEffectID].iFadeTimer - (Single)iFadeTimer) / cEffectManager.Effects[iEffectID].iFadeTimer) / 255.0f;
+                    alp = 255 * (((float)cEffectManager.Effects[iEffectID].iFadeTimer - (float)iFadeTimer) / cEffectManager.Effects[iEffectID].iFadeTimer) / 255.0f;
                 }
                 else
                 {
                     // Without a fade time, alpha follows the animation progress; frame 3 of 4
                     // gives 0.25.
-                    alp = 255 * (((Single)cEffectManager.Effects[iEffectID].iNumFrames - (Single)iCurFrame) / cEffectManager.Effects[iEffectID].iNumFrames) / 255.0f;
+                    alp = 255 * (((float)cEffectManager.Effects[iEffectID].iNumFrames - (float)iCurFrame) / cEffectManager.Effects[iEffectID].iNumFrames) / 255.0f;
 
                 }
 

@@ -165,33 +165,33 @@ namespace Pong
             //Local Stuff
             Vector2 Position = Vector2.Zero;
             String sOutput = " ";
-            Vector4 Color = new Vector4();
+            Vector4 vCol = new Vector4();
 
             //Draw Background
-            Microsoft.Xna.Framework.Color fourColor = new Microsoft.Xna.Framework.Color();
+            Color cCol = new Color();
             Vector2 vZero = new Vector2(0, 0);
-            Color = Game1.ColDefs[0].ToVector4();
-            fourColor = new Microsoft.Xna.Framework.Color(Color);
-            _Drawer.Draw(Background, vZero, fourColor);
+            vCol = Game1.ColDefs[0].ToVector4();
+            cCol = new Color(vCol);
+            _Drawer.Draw(Background, vZero, cCol);
 
 
             //Draw Text
-            Color = Game1.ColDefs[2].ToVector4();
+            vCol = Game1.ColDefs[2].ToVector4();
 
-            Microsoft.Xna.Framework.Color SOutput = new Microsoft.Xna.Framework.Color();
-            SOutput = new Microsoft.Xna.Framework.Color(Color);
+            Color cTextCol = new Color();
+            cTextCol = new Color(vCol);
 
             Position.X = 100;
             Position.Y = 60;
 
             // Title is centred on a 1280-wide screen.
             Position.X = 640 - Program.game.Menu.Font0.MeasureString(sTitle).X / 2;
-            Program.game.textPlusShadowDraw(_Drawer, Program.game.Menu.Font0, sTitle, Position, fourColor,
+            Program.game.textPlusShadowDraw(_Drawer, Program.game.Menu.Font0, sTitle, Position, cCol,
                             0, Vector2.Zero, 1.0f, SpriteEffects.None, 0.0f);
 
             Position.X = 360;
             Position.Y += 104;
-            Program.game.textPlusShadowDraw(_Drawer, Program.game.Menu.Font1, sMsg1, Position, SOutput,
+            Program.game.textPlusShadowDraw(_Drawer, Program.game.Menu.Font1, sMsg1, Position, cTextCol,
                             0, Vector2.Zero, 1.0f, SpriteEffects.None, 0.0f);
 
             for (int i = 0; i < NUM_HIGHSCORE_ENTRIES; i++)
@@ -201,7 +201,7 @@ namespace Pong
                 /// Output Position
                 Position.X = 400;
                 sOutput = (i + 1).ToString() + ".";
-                Program.game.textPlusShadowDraw(_Drawer, Program.game.Menu.Font1, sOutput, Position, SOutput,
+                Program.game.textPlusShadowDraw(_Drawer, Program.game.Menu.Font1, sOutput, Position, cTextCol,
                                 0, Vector2.Zero, 1.0f, SpriteEffects.None, 0.0f);
 
 
@@ -211,7 +211,7 @@ namespace Pong
                 // Score is right-aligned to x=600; stage is right-aligned to x=700 below.
                 Position.X = 600 - Program.game.Menu.Font1.MeasureString(sOutput).X;
 
-                Program.game.textPlusShadowDraw(_Drawer, Program.game.Menu.Font1, sOutput, Position, SOutput,
+                Program.game.textPlusShadowDraw(_Drawer, Program.game.Menu.Font1, sOutput, Position, cTextCol,
                                 0, Vector2.Zero, 1.0f, SpriteEffects.None, 0.0f);
 
                 /// Output Stage
@@ -219,14 +219,14 @@ namespace Pong
                 sOutput = HighScoreTable[i].iStage.ToString();
                 Position.X = 700 - Program.game.Menu.Font1.MeasureString(sOutput).X;
 
-                Program.game.textPlusShadowDraw(_Drawer, Program.game.Menu.Font1, sOutput, Position, SOutput,
+                Program.game.textPlusShadowDraw(_Drawer, Program.game.Menu.Font1, sOutput, Position, cTextCol,
                                 0, Vector2.Zero, 1.0f, SpriteEffects.None, 0.0f);
 
                 /// Output Gamertag
                 Position.X = 800;
                 sOutput = HighScoreTable[i].sGamertag;
 
-                Program.game.textPlusShadowDraw(_Drawer, Program.game.Menu.Font1, sOutput, Position, SOutput,
+                Program.game.textPlusShadowDraw(_Drawer, Program.game.Menu.Font1, sOutput, Position, cTextCol,
                                 0, Vector2.Zero, 1.0f, SpriteEffects.None, 0.0f);
             }
 
@@ -306,26 +306,26 @@ namespace Pong
                     {
 
                         // Get first avail controller
-                        PlayerIndex NoGuar = PlayerIndex.One;
+                        PlayerIndex PromptIndex = PlayerIndex.One;
                         // Prefer the starting player's pad, then scan upward for any connected
                         // pad, and fall back to player one.
                         if (cComicState.iStartPlayerIndex > -1)
                         {
-                            NoGuar = (PlayerIndex)(cComicState.iStartPlayerIndex);
+                            PromptIndex = (PlayerIndex)(cComicState.iStartPlayerIndex);
                         }
 
-                        for (; (int)NoGuar < Game1.MAX_GAMERS; NoGuar++)
+                        for (; (int)PromptIndex < Game1.MAX_GAMERS; PromptIndex++)
                         {
-                            if (Game1.PadInput[(int)NoGuar].IsConnected == true)
+                            if (Game1.PadInput[(int)PromptIndex].IsConnected == true)
                             {
                                 break;
                             }
                         }
-                        if ((int)NoGuar > 3)
+                        if ((int)PromptIndex > 3)
                         {
-                            NoGuar = PlayerIndex.One;
+                            PromptIndex = PlayerIndex.One;
                         }
-                        result = Guide.BeginShowMessageBox(NoGuar,
+                        result = Guide.BeginShowMessageBox(PromptIndex,
                                                                 "Storage Device Disconnected",
                                                                 "An active storage device has been disconnected. Would you like to select a new storage device?",
                                                                 new string[] { "Yes. Select new device.",
@@ -341,10 +341,10 @@ namespace Pong
                     {
                         if (result.IsCompleted == true)
                         {
-                            int? NoGuar2 = Guide.EndShowMessageBox(result);
+                            int? iAnswer = Guide.EndShowMessageBox(result);
                             // Button 0 is "select new device": clearing the device and flag makes
                             // the next pass open the selector.
-                            if (NoGuar2 == 0)
+                            if (iAnswer == 0)
                             {
                                 TitleDevice = null;
                                 bGSRFlag = false;
@@ -415,7 +415,7 @@ namespace Pong
         }
 
 
-        public void ProfileLoadSaveGetDevice(int _iIndex, Boolean _bSave)
+        public void ProfileLoadSaveGetDevice(int _iIndex, bool _bSave)
         {
         }
 

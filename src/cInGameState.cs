@@ -14,17 +14,17 @@ namespace Pong
     /// </summary>
     public class cInGameState : cState 
     {
-        private const Int32 STARTING_LEVEL = 0;
+        private const int STARTING_LEVEL = 0;
         public enum GAMEMODE
         {
             GM_SINGLEPLAYER,
             GM_MULTIPLAYER
         }
 
-        public const Int32 NUM_LOGICALS_PER_FRAME = 1;
+        public const int NUM_LOGICALS_PER_FRAME = 1;
 
-        public const Int32 HARD_LEVEL = 59;
-        public const Int32 MED_LEVEL = 29;
+        public const int HARD_LEVEL = 59;
+        public const int MED_LEVEL = 29;
 
         public cGameMenu GameMenu;
         
@@ -35,14 +35,14 @@ namespace Pong
         public cEffectManager EffectManager;
         public cBulletManager BulletManager;
 
-        public Single fScrollPos;
-        public Single fScrollPosOverlay;
-        public Single fScrollSpeed;
-        public Single fLastScrollSpeed;
-        public Single fAccumulatedScrollScore;
+        public float fScrollPos;
+        public float fScrollPosOverlay;
+        public float fScrollSpeed;
+        public float fLastScrollSpeed;
+        public float fAccumulatedScrollScore;
  
-        public Single fBonusValue;
-        public Single iBonusTimer;
+        public float fBonusValue;
+        public float iBonusTimer;
 
 
         
@@ -69,7 +69,7 @@ namespace Pong
             str = "backgrounds/bgplay";
             Background[5] = Program.game.Content.Load<Texture2D>(str);
 
-            for (Int32 i = 0; i < Game1.MAX_GAMERS; ++i)
+            for (int i = 0; i < Game1.MAX_GAMERS; ++i)
             {
                 Player[i] = new cPlayer();
             }
@@ -86,7 +86,7 @@ namespace Pong
             GameMenu.SwitchState(cGameMenu.GAMESTATE.GS_FADEUP);
         }
 
-        public void SetupMode(GAMEMODE _eMode, Int32 _iWhichJoyStick)
+        public void SetupMode(GAMEMODE _eMode, int _iWhichJoyStick)
         {
             if (GAMEMODE.GM_SINGLEPLAYER == _eMode)
             {
@@ -111,7 +111,7 @@ namespace Pong
 
 
 
-        public override void Update(Single _fTimeDelta) 
+        public override void Update(float _fTimeDelta) 
         {
                 if (GameMenu.IsPlaying())
                 {
@@ -121,14 +121,14 @@ namespace Pong
                 fLastScrollSpeed = fScrollSpeed;
                 fScrollSpeed = 0;
 
-                for (Int32 j = 0; j < NUM_LOGICALS_PER_FRAME; j++)
+                for (int j = 0; j < NUM_LOGICALS_PER_FRAME; j++)
                 {
 
                     // Each logical step gets an equal share of the frame time; with
                     // NUM_LOGICALS_PER_FRAME at 1 the players get the whole delta.
-                    Single fTimeDelta = _fTimeDelta / NUM_LOGICALS_PER_FRAME;
+                    float fTimeDelta = _fTimeDelta / NUM_LOGICALS_PER_FRAME;
 
-                    for (Int32 i = 0; i < Game1.MAX_GAMERS; ++i)
+                    for (int i = 0; i < Game1.MAX_GAMERS; ++i)
                     {
                         Player[i].Update(fTimeDelta);
 
@@ -147,7 +147,7 @@ namespace Pong
                 {
                     // Subtracting rather than zeroing keeps any overshoot for the next chunk.
                     fAccumulatedScrollScore -= 10;
-                    for (Int32 i = 0; i < Game1.MAX_GAMERS; ++i)
+                    for (int i = 0; i < Game1.MAX_GAMERS; ++i)
                     {
                         Player[i].AddToScore(10);
                     }

@@ -51,11 +51,11 @@ namespace Pong
 
             // Loop index is the controller index; keyboard F1 to F4 join and F5 to F8 leave for
             // controllers 0 to 3.
-            for (int KeyBoardPlayerCount = 0; KeyBoardPlayerCount < Game1.MAX_GAMERS; KeyBoardPlayerCount++)
+            for (int iPad = 0; iPad < Game1.MAX_GAMERS; iPad++)
             {
                 bool bJoinKey = false;
                 bool bLeaveKey = false;
-                if (KeyBoardPlayerCount == 0)
+                if (iPad == 0)
                 {
                     if (Game1.KeyInput.IsKeyDown(Keys.F1) && !Game1.OldKeyInput.IsKeyDown(Keys.F1))
                     {
@@ -67,7 +67,7 @@ namespace Pong
                     }
                 }
                 else
-                if (KeyBoardPlayerCount == 1)
+                if (iPad == 1)
                 {
                     if (Game1.KeyInput.IsKeyDown(Keys.F2) && !Game1.OldKeyInput.IsKeyDown(Keys.F2))
                     {
@@ -79,7 +79,7 @@ namespace Pong
                     }
                 }
                 else
-                if (KeyBoardPlayerCount == 2)
+                if (iPad == 2)
                 {
                     if (Game1.KeyInput.IsKeyDown(Keys.F3) && !Game1.OldKeyInput.IsKeyDown(Keys.F3))
                     {
@@ -91,7 +91,7 @@ namespace Pong
                     }
                 }
                 else
-                if (KeyBoardPlayerCount == 3)
+                if (iPad == 3)
                 {
                     if (Game1.KeyInput.IsKeyDown(Keys.F4) && !Game1.OldKeyInput.IsKeyDown(Keys.F4))
                     {
@@ -102,7 +102,7 @@ namespace Pong
                         bLeaveKey = true;
                     }
                 }
-                    if (Game1.PadInput[KeyBoardPlayerCount].Buttons.A == ButtonState.Pressed && Game1.OldPadInput[KeyBoardPlayerCount].Buttons.A != ButtonState.Pressed ||
+                    if (Game1.PadInput[iPad].Buttons.A == ButtonState.Pressed && Game1.OldPadInput[iPad].Buttons.A != ButtonState.Pressed ||
                         bJoinKey)
                     {
                         /*Counts the number of active players*/
@@ -114,7 +114,7 @@ namespace Pong
                             {
                                 nPlayerCount++;
                             }
-                            if (cPlayer.iControllerIndex[i] == KeyBoardPlayerCount)
+                            if (cPlayer.iControllerIndex[i] == iPad)
                             {
                                 bAlreadyJoined = true;
                             }
@@ -143,21 +143,21 @@ namespace Pong
                             {
                                 if (cPlayer.iControllerIndex[i] == -1)
                                 {
-                                    cPlayer.iControllerIndex[i] = KeyBoardPlayerCount;
+                                    cPlayer.iControllerIndex[i] = iPad;
                                     if (i == 0)
-                                        sPlayers[0] = "Player " + (KeyBoardPlayerCount + 1);
+                                        sPlayers[0] = "Player " + (iPad + 1);
                                     else
                                     if (i == 1)
-                                        sPlayers[1] = "Player " + (KeyBoardPlayerCount + 1);
+                                        sPlayers[1] = "Player " + (iPad + 1);
                                     else
                                     if (i == 2)
-                                        sPlayers[2] = "Player " + (KeyBoardPlayerCount + 1);
+                                        sPlayers[2] = "Player " + (iPad + 1);
                                     else
                                     if (i == 3)
-                                        sPlayers[3] = "Player " + (KeyBoardPlayerCount + 1);
+                                        sPlayers[3] = "Player " + (iPad + 1);
 
-                                    cHSState HSState2 = (cHSState)Program.game.AppState.GetState(cAppState.APP_STATES.AS_HS);
-                                    HSState2.ProfileLoadSaveGetDevice(i, false);
+                                    cHSState HSState = (cHSState)Program.game.AppState.GetState(cAppState.APP_STATES.AS_HS);
+                                    HSState.ProfileLoadSaveGetDevice(i, false);
                                     
                     
                                     break;
@@ -167,14 +167,14 @@ namespace Pong
                         
                     }
                     else
-                    if (Game1.PadInput[KeyBoardPlayerCount].Buttons.B == ButtonState.Pressed && Game1.OldPadInput[KeyBoardPlayerCount].Buttons.B != ButtonState.Pressed ||
+                    if (Game1.PadInput[iPad].Buttons.B == ButtonState.Pressed && Game1.OldPadInput[iPad].Buttons.B != ButtonState.Pressed ||
                         bLeaveKey)
                     {
 
                         int nIndex = -1;
                         for (int i = 0; i < Game1.MAX_GAMERS; i++)
                         {
-                            if (cPlayer.iControllerIndex[i] == KeyBoardPlayerCount)
+                            if (cPlayer.iControllerIndex[i] == iPad)
                             {
                                 nIndex = i;
                                 break;

@@ -713,11 +713,11 @@ namespace Pong
             vColor.W = Program.game.fAlpha[Game1.STAGE_3_ALPHA];
             col = new Color(vColor);
 
-            float fHealthPercent;
-            fHealthPercent = iAmmoCount;
+            float fAmmoPercent;
+            fAmmoPercent = iAmmoCount;
             // Ammo is capped at 100 for the bar. AddAmmo already keeps it at or below 100.
-            if (fHealthPercent > 100) { fHealthPercent = 100; }
-            iHBW = (int)(PLAYER_HEALTHBARWIDTH * (fHealthPercent / 100));
+            if (fAmmoPercent > 100) { fAmmoPercent = 100; }
+            iHBW = (int)(PLAYER_HEALTHBARWIDTH * (fAmmoPercent / 100));
             vpDrawStart.X = (int)vpDrawStart.X;vpDrawStart.Y = (int)vpDrawStart.Y;
             pHBR = new Rectangle((int)vpDrawStart.X, (int)vpDrawStart.Y, iHBW, 8);
             _Drawer.Draw(pHealthBarTexture, pHBR, col);

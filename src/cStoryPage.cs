@@ -112,7 +112,7 @@ namespace Pong
         /// Static so all instances share it; the constructor resets it to 0, so each newly built
         /// page starts at the top.
         /// </summary>
-        static Single fTextScrollPos = 0;
+        static float fTextScrollPos = 0;
 
 
         public cStoryPage()
@@ -134,12 +134,12 @@ namespace Pong
         }
 
 
-        public override void Update(Single _fTimeDelta)
+        public override void Update(float _fTimeDelta)
         {
 
             // Every pad is polled and each one holding a direction moves the text, so two pads
             // pushing down scroll twice as fast.
-            for (Int32 i = 0; i < Game1.MAX_GAMERS; ++i)
+            for (int i = 0; i < Game1.MAX_GAMERS; ++i)
             {
                 if (Game1.PadInput[i].DPad.Down ==  ButtonState.Pressed
                 || Game1.PadInput[i].ThumbSticks.Left.Y < -0.2f )

@@ -19,7 +19,7 @@ namespace Pong
 		/// </summary>
 		const int ypos = 270;
 		
-		Boolean bScaleDir = true;
+		bool bScaleDir = true;
 		float fScale = 1;
 		/// <summary>
 		/// Logo opacity in 0..1, written into the colour's W component when drawn.
