@@ -110,10 +110,10 @@ namespace Pong
 				// Centred at X 640 on a 1280-wide screen, at mid-height Y 480.
 				vTextPos.X = 640  - Program.game.Menu.Font1.MeasureString (sTempText).X /2 ;
 				_Drawer.DrawString(Program.game.Menu.Font1,sTempText, vTextPos, cTemp);
-                cAwardsState as1 = (cAwardsState)Program.game.AppState.GetState(cAppState.APP_STATES.AS_AWARDS);
+                cAwardsState AwardsState = (cAwardsState)Program.game.AppState.GetState(cAppState.APP_STATES.AS_AWARDS);
 				// The award name uses the same colour index, so the name and the heading flash
 				// together.
-				as1.DrawAwardName(_Drawer, iAwardValue, iCol);
+				AwardsState.DrawAwardName(_Drawer, iAwardValue, iCol);
 			}
 		}
 

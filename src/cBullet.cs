@@ -146,10 +146,10 @@ namespace Pong
             vBulletColor.W = Program.game.fAlpha[Game1.STAGE_3_ALPHA];
             // Fades from 1 to 0 over BULLET_FADE_TIMER frames, e.g. 1 - 30/60 = 0.5 at frame 30.
             // It only ever lowers the global STAGE_3_ALPHA fade.
-            float bloop = 1.0f - (float)(iFadeTimer) / BULLET_FADE_TIMER;
-            if (bloop < vBulletColor.W)
+            float fFadeAlpha = 1.0f - (float)(iFadeTimer) / BULLET_FADE_TIMER;
+            if (fFadeAlpha < vBulletColor.W)
             {
-                vBulletColor.W = bloop;
+                vBulletColor.W = fFadeAlpha;
             }
             Color BulletColor = new Color(vBulletColor);
 

@@ -183,7 +183,7 @@ namespace Pong
         public bool BulletsCollideWithAliens(int _b, int _a)
         {
             cInGameState InGameState = (cInGameState)Program.game.AppState.GetState(cAppState.APP_STATES.AS_INGAME);
-            cAlien BulletMe = InGameState.AlienManager.Alien[_a];
+            cAlien TargetAlien = InGameState.AlienManager.Alien[_a];
             int iBulletHeight = BULLET_HEIGHT;
             // Triple shots are drawn 32 high, so their centre sits 16 pixels down instead of 8.
             if (InGameState.Player[Bullet[_b].iOwner].iSpecial[1] > 0 || InGameState.Player[Bullet[_b].iOwner].iSpecialCount[1] > 0)
@@ -195,20 +195,20 @@ namespace Pong
             pos1.X -= InGameState.fScrollPos;
             pos1.X += BULLET_WIDTH / 2;
             pos1.Y += iBulletHeight / 2;
-            Vector2 pos2 = BulletMe.vPosition;
+            Vector2 pos2 = TargetAlien.vPosition;
 
             // Do scroll adjustments
             pos2.X -= InGameState.fScrollPos;
             // Centres on the alien's current size, offset by half the difference from its base
             // size in cAlienManager.Aliens.
-            pos2.X += ((BulletMe.iWidth - cAlienManager.Aliens[BulletMe.iAlienID].iWidth) / -2) + BulletMe.iWidth / 2;
-            pos2.Y -= (BulletMe.iHeight - cAlienManager.Aliens[BulletMe.iAlienID].iHeight) / 2 - BulletMe.iHeight / 2;
+            pos2.X += ((TargetAlien.iWidth - cAlienManager.Aliens[TargetAlien.iAlienID].iWidth) / -2) + TargetAlien.iWidth / 2;
+            pos2.Y -= (TargetAlien.iHeight - cAlienManager.Aliens[TargetAlien.iAlienID].iHeight) / 2 - TargetAlien.iHeight / 2;
 
             // Circle test: hit when the centres are closer than the two radii combined, e.g. an
             // alien radius of 20 gives a hit under 32 pixels.
-            if ((pos1 - pos2).Length() < BulletMe.iRadius + BULLET_RADIUS)
+            if ((pos1 - pos2).Length() < TargetAlien.iRadius + BULLET_RADIUS)
             {
-                if (cAlienManager.Aliens[BulletMe.iAlienID].bRockhard == true)
+                if (cAlienManager.Aliens[TargetAlien.iAlienID].bRockhard == true)
                 {
                     //Deflect, no health reduction
                     Bullet[_b].iState = cBullet.BS_FADING;
@@ -226,20 +226,20 @@ namespace Pong
                     Bullet[_b].bActive = false;
                     // The special is checked on the owner's current state, not the state when
                     // fired, so the double damage follows the player.
-                    BulletMe.iHealth -= BULLET_DAMAGE;
+                    TargetAlien.iHealth -= BULLET_DAMAGE;
                     if (InGameState.Player[Bullet[_b].iOwner].iSpecial[1] > 0 || InGameState.Player[Bullet[_b].iOwner].iSpecialCount[1] > 0)
                     {
                         //Triple deals 2x damage
-                        BulletMe.iHealth -= BULLET_DAMAGE;
+                        TargetAlien.iHealth -= BULLET_DAMAGE;
                     }
 
-                    if (BulletMe.iHealth <= 0)
+                    if (TargetAlien.iHealth <= 0)
                     {
                         //Kill boom
-                        BulletMe.bActive = false;
+                        TargetAlien.bActive = false;
                         // Explosion is credited to the bullet's owner at the bullet's position,
                         // which is world space, not screen space.
-                        BulletMe.ExplodeAlien(Bullet[_b].iOwner, Bullet[_b].vPosition);
+                        TargetAlien.ExplodeAlien(Bullet[_b].iOwner, Bullet[_b].vPosition);
                     }
                     return true;
                 }

@@ -243,15 +243,15 @@ namespace Pong
                                            sPlayers[i], vPos, cCol);
 
                     PlayerIndex index = (PlayerIndex)cPlayer.iControllerIndex[i];
-                    SignedInGamer gamerTag = Gamer.SignedInGamers[index];
+                    SignedInGamer gamer = Gamer.SignedInGamers[index];
 
-                    if (gamerTag != null)
+                    if (gamer != null)
                     {
-                        GamerProfile profile = gamerTag.GetProfile();
+                        GamerProfile profile = gamer.GetProfile();
                         Texture2D photograph = profile.GamerPicture;
                         // The label is replaced with the gamertag once that controller has a
                         // signed-in gamer, and the picture is drawn 96 pixels to its left.
-                        sPlayers[i] = gamerTag.Gamertag;
+                        sPlayers[i] = gamer.Gamertag;
 
                         vPos.X -= 96;
                         vPos.Y -= 8;

@@ -152,13 +152,13 @@ namespace Pong
 
 			// Source is the full 674x117 logo image. Only the width is scaled; the height stays
 			// 117.
-			Rectangle playerRec = new Rectangle(0, 0, 674, 117);
+			Rectangle logoRec = new Rectangle(0, 0, 674, 117);
 			int sw = (int)(674*fScale);
 			int sh = 117;
 			// Simplifies to X = xpos - sw/2, which centres the logo on xpos. Y is 70 + 90 - 58, a
 			// fixed 102.
 			Rectangle recRealPosition = new Rectangle(xpos-674 + (674-sw/2), 70 + (90-sh/2) , sw,sh);
-            _Drawer.Draw(pLogoTexture, recRealPosition, playerRec,TempColor2);
+            _Drawer.Draw(pLogoTexture, recRealPosition, logoRec,TempColor2);
 			
 			
             return;
