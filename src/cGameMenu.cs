@@ -97,10 +97,10 @@ namespace Pong
         /// </summary>
         public static bool PausePressed()
         {
-            bool bPause = Game1.KeyInput.IsKeyDown(Keys.Escape) && !Game1.OldKeyInput.IsKeyDown(Keys.Escape);
+            bool bPause = cMenuItem.NewKey(Keys.Escape);
             for (int i = 0; i < Game1.MAX_GAMERS; i++)
             {
-                if (Game1.PadInput[i].Buttons.Start == ButtonState.Pressed && Game1.OldPadInput[i].Buttons.Start != ButtonState.Pressed)
+                if (cMenuItem.NewPress(Game1.PadInput[i].Buttons.Start, Game1.OldPadInput[i].Buttons.Start))
                     bPause = true;
             }
             return bPause;

@@ -90,12 +90,12 @@ namespace Pong
             }
         }
 
-        private static bool NewPress(ButtonState _Now, ButtonState _Old)
+        public static bool NewPress(ButtonState _Now, ButtonState _Old)
         {
             return _Now == ButtonState.Pressed && _Old != ButtonState.Pressed;
         }
 
-        private static bool NewKey(Keys _Key)
+        public static bool NewKey(Keys _Key)
         {
             return Game1.KeyInput.IsKeyDown(_Key) && !Game1.OldKeyInput.IsKeyDown(_Key);
         }

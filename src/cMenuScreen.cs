@@ -99,20 +99,20 @@ namespace Pong
         // Description: Update this screen.
         public virtual void Update(float _fTimeDelta)
         {
-            bool bUp = Game1.KeyInput.IsKeyDown(Keys.Up) && !Game1.OldKeyInput.IsKeyDown(Keys.Up);
-            bool bDown = Game1.KeyInput.IsKeyDown(Keys.Down) && !Game1.OldKeyInput.IsKeyDown(Keys.Down);
+            bool bUp = cMenuItem.NewKey(Keys.Up);
+            bool bDown = cMenuItem.NewKey(Keys.Down);
 
             // The D-pad counts on the frame it goes down, the stick when it leaves the centre.
             for (int i = 0; i < Game1.MAX_GAMERS; i++)
             {
                 GamePadState Pad = Game1.PadInput[i];
                 GamePadState OldPad = Game1.OldPadInput[i];
-                if ((Pad.DPad.Up == ButtonState.Pressed && OldPad.DPad.Up != ButtonState.Pressed) ||
+                if (cMenuItem.NewPress(Pad.DPad.Up, OldPad.DPad.Up) ||
                     (Pad.ThumbSticks.Left.Y > 0.3f && Math.Abs(OldPad.ThumbSticks.Left.Y) < 0.3f))
                 {
                     bUp = true;
                 }
-                if ((Pad.DPad.Down == ButtonState.Pressed && OldPad.DPad.Down != ButtonState.Pressed) ||
+                if (cMenuItem.NewPress(Pad.DPad.Down, OldPad.DPad.Down) ||
                     (Pad.ThumbSticks.Left.Y < -0.3f && Math.Abs(OldPad.ThumbSticks.Left.Y) < 0.3f))
                 {
                     bDown = true;

@@ -42,18 +42,18 @@ namespace Pong
         public override void Update(float _fTimeDelta)
         {
             int iStep = 0;
-            if (Game1.KeyInput.IsKeyDown(Keys.Left) && !Game1.OldKeyInput.IsKeyDown(Keys.Left))
+            if (cMenuItem.NewKey(Keys.Left))
                 iStep = -1;
-            if (Game1.KeyInput.IsKeyDown(Keys.Right) && !Game1.OldKeyInput.IsKeyDown(Keys.Right))
+            if (cMenuItem.NewKey(Keys.Right))
                 iStep = 1;
             for (int i = 0; i < Game1.MAX_GAMERS; i++)
             {
                 GamePadState Pad = Game1.PadInput[i];
                 GamePadState OldPad = Game1.OldPadInput[i];
-                if ((Pad.DPad.Left == ButtonState.Pressed && OldPad.DPad.Left != ButtonState.Pressed) ||
+                if (cMenuItem.NewPress(Pad.DPad.Left, OldPad.DPad.Left) ||
                     (Pad.ThumbSticks.Left.X < -0.3f && Math.Abs(OldPad.ThumbSticks.Left.X) < 0.3f))
                     iStep = -1;
-                if ((Pad.DPad.Right == ButtonState.Pressed && OldPad.DPad.Right != ButtonState.Pressed) ||
+                if (cMenuItem.NewPress(Pad.DPad.Right, OldPad.DPad.Right) ||
                     (Pad.ThumbSticks.Left.X > 0.3f && Math.Abs(OldPad.ThumbSticks.Left.X) < 0.3f))
                     iStep = 1;
             }
